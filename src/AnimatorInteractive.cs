@@ -1,0 +1,20 @@
+using UnityEngine;
+
+[RequireComponent(typeof(AnimatorController))]
+public class AnimatorInteractive : InteractiveObject
+{
+    private AnimatorController animatorController;
+    private bool isOpened;
+    
+    public override void Start()
+    {
+        base.Start();
+        OnUse                       += OnInteractive;
+        animatorController          = GetComponent<AnimatorController>();
+    }
+
+    public override void OnInteractive(GameObject actor)
+    {
+        
+    }
+}

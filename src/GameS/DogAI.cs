@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace GameS
+{
+    public class DogAI : AI_Object
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using DG.Tweening;
+using UnityEngine;
+
+namespace GameS
+{
+    public class HumanAI : AI_Object
+    {
+        public HumanAIData humanData;
+    }
+}
