@@ -9,12 +9,12 @@ public class AnimatorInteractive : InteractiveObject
     public override void Start()
     {
         base.Start();
-        OnUse                       += OnInteractive;
         animatorController          = GetComponent<AnimatorController>();
     }
 
     public override void OnInteractive(GameObject actor)
     {
-        
+        isOpened = !isOpened;
+        animatorController.SetBool("isOpened", isOpened);
     }
 }

@@ -1,6 +1,7 @@
 using DG.Tweening;
 using Photon.Pun;
 using UnityEngine;
+using GameS;
 
 [ExecuteInEditMode]
 public class DoorInteractive : InteractiveObject

@@ -1,4 +1,5 @@
 using UnityEngine;
+using GameS;
 
 public class InputManager
 {

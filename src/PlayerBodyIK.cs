@@ -5,7 +5,6 @@ using Photon.Pun;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
-using UnityEngine.UIElements;
 using Random = System.Random;
 
 public class PlayerBodyIK : MonoBehaviourPun, IPunObservable

@@ -1,5 +1,6 @@
 using Photon.Pun;
 using UnityEngine;
+using GameS;
 
 public enum SurfaceType
 {

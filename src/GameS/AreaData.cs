@@ -1,5 +1,4 @@
 using UnityEngine;
-using EventsS;
 using GameS;
 
 namespace GameS

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace GameS
 {
     /// <summary>
-    /// Mess that the ghost can clean; disabling it gives back house damage.
+    /// Mess that the human can clean; disabling it gives back house damage.
     /// </summary>
     public class ClearInteractiveObject : InteractiveObject
     {
@@ -13,8 +13,8 @@ namespace GameS
         {
             if (Scene.IsPhoton)
             {
-                // Only the ghost role can clean, and only online.
-                if (GameNetworkManager.playerRole == PlayerType.Ghost)
+                // Only the human role can clean, and only online.
+                if (GameNetworkManager.playerRole == PlayerType.Human)
                 {
                     photonView.RPC("RPC_Clear", Photon.Pun.RpcTarget.All);
                 }
@@ -25,9 +25,9 @@ namespace GameS
         {
             if (Scene.IsPhoton)
             {
-                if (GameNetworkManager.playerRole == PlayerType.Ghost)
+                if (GameNetworkManager.playerRole == PlayerType.Human)
                 {
-                    // Only the ghost sees the mess outlined and selectable.
+                    // Only the human sees the mess outlined and selectable.
                     canSelect = true;
                     outline.enabled = true;
                     outline.OutlineMode = Outline.Mode.OutlineAndSilhouette;

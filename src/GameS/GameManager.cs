@@ -3,12 +3,28 @@ using Photon.Pun;
 using ExitGames.Client.Photon;
 using DG.Tweening;
 using Photon.Realtime;
-using MyBox;
-using EventsS;
 using GameS;
 
 namespace GameS
 {
+    public class GameManager : MonoBehaviourPunCallbacks
+    {
+        public static GameManager Instance;
+        public bool isPause;
+        public bool isGame;
+
+        protected virtual void Awake()
+        {
+            Instance = this;
+        }
+
+        public virtual void EndGame(GameEndCondition condition)
+        {
+            isGame = false;
+            GameUIManager.Instance.OnGame_End(condition);
+        }
+    }
+
     /// <summary>
     /// Each member must match a field of LocalizationText.
     /// </summary>

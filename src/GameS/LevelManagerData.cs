@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EventsS;
 using DG.Tweening;
 using GameS;
 

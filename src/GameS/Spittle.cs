@@ -23,8 +23,8 @@ namespace GameS
         {
             if (collision.gameObject.TryGetComponent<RagdollComponent>(out RagdollComponent component))
             {
-                // Only the ghost gets the spit-in-face screen effect from a head hit.
-                if (GameNetworkManager.playerRole == PlayerType.Ghost)
+                // Only the human gets the spit-in-face screen effect from a head hit.
+                if (GameNetworkManager.playerRole == PlayerType.Human)
                 {
                     if (component.isHead)
                     {

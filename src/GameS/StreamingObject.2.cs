@@ -5,12 +5,13 @@ using GameS;
 namespace GameS
 {
     /// <summary>
-    /// Same members as PlayerType; the two enums are not convertible without a cast.
+    /// PlayerType's members plus Ragdoll; the two enums are not convertible without a cast.
     /// </summary>
     public enum StreamingObjectType
     {
         Human,
-        Dog
+        Dog,
+        Ragdoll
     }
 
     [System.Serializable]

@@ -1,0 +1,7 @@
+namespace GameS
+{
+    [System.Serializable]
+    public struct HumanAIData
+    {
+    }
+}

@@ -1,0 +1,46 @@
+// Stand-in for the Unity engine (UnityEngine.AI): a NavMeshAgent that walks straight to its destination.
+namespace UnityEngine.AI
+{
+    public class NavMeshPath
+    {
+        public Vector3[] corners { get; internal set; } = new Vector3[0];
+    }
+
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f, stoppingDistance;
+        public bool isStopped;
+        public bool hasPath { get; private set; }
+        public Vector3 velocity { get; private set; }
+        Vector3 target;
+
+        public Vector3 destination { get => target; set => SetDestination(value); }
+
+        public NavMeshPath path => new NavMeshPath { corners = hasPath ? new[] { transform.position, target } : new Vector3[0] };
+
+        public bool SetDestination(Vector3 point)
+        {
+            target = point;
+            hasPath = true;
+            return true;
+        }
+
+        internal override void EngineUpdate()
+        {
+            velocity = Vector3.zero;
+            if (!hasPath) return;
+            Vector3 to = target - transform.position;
+            float dist = to.magnitude;
+            if (dist > stoppingDistance && dist > 1e-4f)
+            {
+                if (isStopped) return;
+                Vector3 dir = to / dist;
+                float step = Mathf.Min(speed * Time.deltaTime, dist);
+                transform.position += dir * step;
+                velocity = dir * speed;
+                dist -= step;
+            }
+            if (dist <= stoppingDistance || dist <= 1e-4f) { hasPath = false; velocity = Vector3.zero; }
+        }
+    }
+}
