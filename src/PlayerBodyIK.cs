@@ -55,8 +55,6 @@ public class PlayerBodyIK : MonoBehaviourPun, IPunObservable
             if (photonView.IsMine)
             {
                  targetPosition = playerCamera.transform.position + playerCamera.transform.forward;
-                 
-                 return;
             }
             
             targetPositionLerp = Vector3.Lerp(targetPosition, targetPosition, 0.5f);

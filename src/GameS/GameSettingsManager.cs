@@ -57,7 +57,7 @@ namespace GameS
             musicSlider.value = 0.5f;
             effectsSlider.value = 0.5f;
 
-            isMotionBlur = true;
+            isMotionBlur = motionBlurToogle.isOn = true;
 
             mouseSensSlider.value = 50;
 
@@ -94,6 +94,7 @@ namespace GameS
 
         public void SetMotionBlur()
         {
+            isMotionBlur = motionBlurToogle.isOn;
             SaveSettings();
         }
 

@@ -308,8 +308,8 @@ namespace GameS
 
         public void OnClick_ConnectToRoom()
         {
-            // An empty room id is passed when joining from the button.
-            MainMenuNetworkManager.Instance.JoinToRoom("");
+            // Joins the room whose id the player typed in the field.
+            MainMenuNetworkManager.Instance.JoinToRoom(data.connectRoomField.text);
             AudioManager.Instance.PlayUI(AudioManager.Instance.audioList.uiClickClip);
         }
 

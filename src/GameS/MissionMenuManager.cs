@@ -38,7 +38,7 @@ namespace GameS
 
         public void OnClick_ReturnToMenu()
         {
-            Scene.LoadScene("MainMenuScene", true);
+            Scene.LoadScene("MainMenuScene", false);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace UnityEngine
         public AudioClip lastOneShot { get; private set; }
         public void Play() => isPlaying = true;
         public void Stop() => isPlaying = false;
-        public void PlayOneShot(AudioClip clip, float volumeScale = 1f) => lastOneShot = clip;
+        public void PlayOneShot(AudioClip clip) => lastOneShot = clip;
     }
 
     public class ParticleSystem : Component

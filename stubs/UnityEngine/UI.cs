@@ -147,7 +147,7 @@ namespace UnityEngine.UI
                 if (v == current) return;
                 current = v;
                 RefreshShownValue();
-                onValueChanged.Invoke(v);
+                if (enabled) onValueChanged.Invoke(v);
             }
         }
 

@@ -1,0 +1,143 @@
+// Builds a player as its prefab would: controller, movement, camera, hands, ragdoll and the role's parts.
+using System.Linq;
+using GameS;
+using Photon.Pun;
+using UnityEngine;
+using static Scenes;
+
+public static class Players
+{
+    public const int InteractiveLayer = 8;
+
+    public static GameObject Make(PlayerType type, Vector3 position = default)
+    {
+        GameObject player = null;
+        Host.Build(() =>
+        {
+            player = Obj(type.ToString());
+            player.tag = "Player";
+            player.transform.position = position;
+            player.AddComponent<PhotonView>();
+            player.AddComponent<Animator>();
+            player.AddComponent<AnimatorController>();
+            player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
+            player.AddComponent<Rigidbody>().isKinematic = true;
+            player.AddComponent<PlayerStats>();
+            var audio = player.AddComponent<PlayerAudio>();
+            audio.hitSource = player.AddComponent<AudioSource>();
+            audio.hitClips = new[] { new AudioClip("hit") };
+
+            var camera = Add<Camera>("Camera", player.transform);
+            camera.tag = "MainCamera";
+            camera.transform.localPosition = new Vector3(0, 1.6f, 0);
+            camera.gameObject.AddComponent<PlayerCamera>().playerBody = player.transform;
+            Set(camera.GetComponent<PlayerCamera>(), "mouseClampY", 80f);
+            camera.gameObject.AddComponent<Animator>();
+            camera.gameObject.AddComponent<AnimatorController>();
+            camera.gameObject.AddComponent<PlayerCameraHeadBob>();
+
+            var hands = Add<PlayerHandsController>("Hands", camera.transform);
+            hands.gameObject.AddComponent<Animator>();
+            hands.gameObject.AddComponent<AnimatorController>();
+            hands.gameObject.AddComponent<PhotonView>();
+            var held = Add<HandsObjectsManager>("HandObjects", hands.transform);
+            foreach (PropType prop in new[] { PropType.Knife_Prop, PropType.SM_Prop_Pot_01, PropType.SM_Wep_PistolSwat_01 })
+                Obj(prop.ToString(), held.transform, false);
+            hands.data.handObjectsManagers = new[] { held };
+            hands.data.playerCamera = camera;
+            hands.data.throwPoint = Obj("ThrowPoint", camera.transform).transform;
+
+            PlayerController controller = type == PlayerType.Human ? Human(player) : Dog(player);
+            controller.playerType = type;
+            controller.playerCamera = camera.gameObject;
+
+            var move = player.AddComponent<PlayerMove>();
+            move.data.walkSpeed = 2;
+            move.data.runSpeed = 5;
+            move.data.gravity = 9.81f;
+            move.data.slopeForce = 1;
+            move.data.slopeForceRayLength = 1.5f;
+            move.data.jumpMiltiplier = 5;
+            move.data.jumpFallOff = new AnimationCurve(new Keyframe(0, 2), new Keyframe(0.3f, 0));
+
+            var interactive = player.AddComponent<PlayerInteractive>();
+            interactive.data.playerCamera = camera;
+            interactive.data.rayMaxDistance = 3;
+            interactive.data.outlineRayMaxDistance = 3;
+            interactive.data.interactiveLayers = 1 << InteractiveLayer;
+
+            var ik = player.AddComponent<PlayerBodyIK>();
+            ik.playerCamera = camera.gameObject;
+            Transform spine = Obj("Spine", player.transform).transform;
+            ik.chest = Obj("Chest", spine).transform;
+            ik.head = Obj("Head", ik.chest).transform;
+            ik.hands = new Transform[0];
+
+            var ragdoll = player.AddComponent<PlayerRagdoll>();
+            ragdoll.ragdollCamera = Add<RagdollCamera>("RagdollCamera", null);
+            ragdoll.ragdollCamera.gameObject.SetActive(false);
+            var bone = Add<RagdollComponent>("Hips", spine);
+            bone.isResetPosition = true;
+            bone.isHead = true;
+            bone.gameObject.AddComponent<BoxCollider>();
+            ragdoll.centerPoint = bone.transform;
+            ragdoll.rigidbodies = new[] { bone.GetComponent<Rigidbody>() };
+            ragdoll.resetRagdolls = new[] { bone };
+            ragdoll.components = new Behaviour[] { player.GetComponent<Animator>(), move, controller };
+        });
+        return player;
+    }
+
+    static PlayerController Human(GameObject player)
+    {
+        var human = player.AddComponent<HumanPlayerController>();
+        var leg = Add<HumanPlayerLegTrigger>("Leg", player.transform);
+        leg.gameObject.AddComponent<Animator>();
+        human.data.humanLegAnimatorController = leg.gameObject.AddComponent<AnimatorController>();
+        human.data.shootAudioSource = player.AddComponent<AudioSource>();
+        human.data.bulletsParent = Obj("Bullets", player.transform);
+        human.data.canKick = true;
+        human.data.kickReloadingTime = 1;
+        return human;
+    }
+
+    static PlayerController Dog(GameObject player)
+    {
+        var dog = player.AddComponent<DogPlayerController>();
+        player.AddComponent<CapsuleCollider>();
+        dog.data.isStand = true;
+        dog.data.canSpittle = true;
+        dog.data.spittleReloadingTime = 1;
+        dog.data.characterControllerHeightSit = 1;
+        dog.data.characterControllerHeightRise = 2;
+        dog.data.characterColliderHeightSit = 1;
+        dog.data.characterColliderHeightRise = 2;
+        dog.data.spittleAudio = player.AddComponent<AudioSource>();
+        dog.data.eatAudio = player.AddComponent<AudioSource>();
+        dog.data.poopAudio = player.AddComponent<AudioSource>();
+        dog.data.spittleEffect = player.AddComponent<ParticleSystem>();
+        dog.data.spittleStartPos = Obj("SpittleStart", player.transform).transform;
+        dog.data.spittleStartPos.localPosition = new Vector3(0, 1, 0.5f);
+        dog.data.poopStartPos = Obj("PoopStart", player.transform).transform;
+        dog.data.spittleParent = Pool<Spittle>("Spittles", player.transform, 2);
+        dog.data.spittleBlotParent = Pool<ClearInteractiveObject>("SpittleBlots", player.transform, 2);
+        dog.data.poopsParent = Pool<Poop>("Poops", player.transform, 2);
+        foreach (Transform blot in dog.data.spittleBlotParent.transform) blot.gameObject.AddComponent<AudioSource>();
+        return dog;
+    }
+
+    // A pool of inactive objects under one parent, as the dog's spittles, blots and poops are.
+    static GameObject Pool<T>(string name, Transform parent, int count) where T : Component
+    {
+        GameObject pool = Obj(name, parent);
+        foreach (int i in Enumerable.Range(0, count))
+        {
+            GameObject item = Obj(name + i, pool.transform, false);
+            item.AddComponent<PhotonView>();
+            item.AddComponent<Rigidbody>();
+            item.AddComponent<BoxCollider>();
+            item.AddComponent<T>();
+        }
+        return pool;
+    }
+}
