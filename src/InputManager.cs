@@ -43,6 +43,7 @@ public class InputManager
     public static bool    Attack         => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetMouseButton(0);
     public static bool    AttackClick    => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetMouseButtonDown(0);
     public static bool    Pause          => GameManager.Instance.isGame   && Input.GetKeyDown(KeyCode.Escape);
+    public static bool    Jump           => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetKeyDown(KeyCode.Space);
     public static bool    Run            => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetKey(KeyCode.LeftShift);
     public static bool    ChangePos      => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetKeyDown(KeyCode.C);
     public static bool    Interactive    => !GameManager.Instance.isPause && GameManager.Instance.isGame && Input.GetKeyDown(KeyCode.E);

@@ -122,7 +122,7 @@ namespace GameS
         void JumpInput()
         {
             // Jumping stays blocked until the running jump coroutine lands.
-            if (Input.GetKeyDown(KeyCode.Space) && !data.isJumping)
+            if (InputManager.Jump && !data.isJumping)
             {
                 data.isJumping = true;
                 StartCoroutine(JumpEvent());
