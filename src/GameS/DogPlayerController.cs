@@ -91,7 +91,7 @@ namespace GameS
                 }
                 else
                 {
-                    Poop(poopID);
+                    RPC_Poop(poopID);
                 }
             }
         }
@@ -141,7 +141,7 @@ namespace GameS
                             // launch from the sender's pose rather than their own.
                             photonView.RPC("RPC_Spittle", RpcTarget.All, spittleID, spittleBlotID, data.spittleStartPos.position, data.spittleStartPos.rotation, power);
                         }
-                        else
+                        else if (spittleID >= 0 && spittleBlotID >= 0)
                         {
                             Spittle(spittleID, spittleBlotID);
                         }

@@ -87,21 +87,20 @@ namespace GameS
         }
 
         /// <summary>
-        /// Returns an index into the list of disabled objects, not into the input array; empty list
-        /// gives 0.
+        /// Returns the array index of a random disabled object, or -1 when none is disabled.
         /// </summary>
         public int GetRandomDisabledGameObjectIDFromArray(GameObject[] array)
         {
-            List<GameObject> selectedGameObjs = new List<GameObject>();
+            List<int> selectedGameObjs = new List<int>();
             for (int i = 0; i < array.Length; i++)
             {
                 if (array[i].activeSelf == false)
                 {
-                    selectedGameObjs.Add(array[i]);
+                    selectedGameObjs.Add(i);
                 }
             }
 
-            return Random.Range(0, selectedGameObjs.Count);
+            return selectedGameObjs.Count == 0 ? -1 : selectedGameObjs[Random.Range(0, selectedGameObjs.Count)];
         }
 
         /// <summary>
