@@ -138,7 +138,7 @@ namespace Photon.Pun
                     return;
                 }
                 // The players already there are the host's side; the first it adds becomes master.
-                Enter(new Room(info.Name, info.CustomProperties, info.MaxPlayers) { lastActor = info.PlayerCount }, false);
+                Enter(new Room(info.Name, info.CustomProperties, info.MaxPlayers), false);
             });
             return true;
         }

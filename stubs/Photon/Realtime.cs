@@ -27,7 +27,6 @@ namespace Photon.Realtime
     public class Player
     {
         public string NickName { get; set; }
-        public int ActorNumber { get; internal set; }
         public Hashtable CustomProperties { get; }
 
         internal Player(string nickName, Hashtable props)
@@ -58,7 +57,6 @@ namespace Photon.Realtime
     {
         internal readonly List<Player> players = new List<Player>();
         internal Player master;
-        internal int lastActor;
 
         public bool IsOpen { get; set; } = true;
         public bool IsVisible { get; set; } = true;
@@ -66,11 +64,7 @@ namespace Photon.Realtime
 
         internal Room(string name, Hashtable props, int maxPlayers) : base(name, props, maxPlayers) { }
 
-        internal void Add(Player player)
-        {
-            player.ActorNumber = ++lastActor;
-            players.Add(player);
-        }
+        internal void Add(Player player) => players.Add(player);
 
         public bool SetCustomProperties(Hashtable propertiesToSet)
         {

@@ -33,14 +33,6 @@ namespace UnityEngine
             Host.objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c).ToArray();
 
         public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            T copy = Instantiate(original, null);
-            GameObject go = copy as GameObject ?? (copy as Component).gameObject;
-            go.transform.position = position;
-            go.transform.rotation = rotation;
-            return copy;
-        }
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -86,8 +78,6 @@ namespace UnityEngine
         public RequireComponent(Type type) { m_Type0 = type; }
     }
 
-    public enum Space { World, Self }
-
     public class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
@@ -96,13 +86,11 @@ namespace UnityEngine
         public int layer;
         public bool activeSelf { get; internal set; } = true;
 
-        public GameObject() : this("New Game Object") { }
-        public GameObject(string name, params Type[] types)
+        public GameObject(string name)
         {
             this.name = name;
             components.Add(new Transform { gameObject = this });
             Host.objects.Add(this);
-            foreach (Type t in types) AddComponent(t);
         }
 
         public GameObject gameObject => this;
@@ -254,7 +242,6 @@ namespace UnityEngine
                 if (awoken && gameObject.activeInHierarchy) Host.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
 
         internal void Wake()
         {
@@ -279,13 +266,11 @@ namespace UnityEngine
             c.Resume();
             return c;
         }
-        public void StopCoroutine(Coroutine c) { if (c != null) c.done = true; }
         public void StopAllCoroutines()
         {
             foreach (Coroutine c in coroutines) c.done = true;
             coroutines.Clear();
         }
-        public static void print(object message) => Debug.Log(message);
     }
 
     public class YieldInstruction { }
@@ -326,7 +311,6 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0f;
     }
 
     public class Transform : Component, IEnumerable
@@ -348,7 +332,7 @@ namespace UnityEngine
             if (newParent == _parent) return;
             Vector3 pos = position; Quaternion rot = rotation;
             bool wasActive = gameObject.activeInHierarchy;
-            if (!wasActive == false && newParent != null && !newParent.gameObject.activeInHierarchy) gameObject.Deactivated();
+            if (wasActive && newParent != null && !newParent.gameObject.activeInHierarchy) gameObject.Deactivated();
             _parent?.children.Remove(this);
             _parent = newParent;
             _parent?.children.Add(this);
@@ -375,7 +359,7 @@ namespace UnityEngine
             get => _parent == null ? localRotation : _parent.rotation * localRotation;
             set => localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 forward { get => rotation * Vector3.forward; set => rotation = Quaternion.LookRotation(value); }
         public Vector3 right => rotation * Vector3.right;
@@ -395,13 +379,8 @@ namespace UnityEngine
             Vector3 dir = worldPosition - position;
             if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
         }
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self)
-        {
-            if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulers);
-            else rotation = Quaternion.Euler(eulers) * rotation;
-        }
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) =>
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
+        public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
+        public void Translate(Vector3 translation) => position += TransformDirection(translation);
     }
 
     public class RectTransform : Transform { }
@@ -417,7 +396,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine(message);
         public static void LogError(object message) => Console.WriteLine(message);
         public static void LogException(Exception e)
         {

@@ -63,7 +63,6 @@ namespace UnityEngine.Events
     {
         Action calls;
         public void AddListener(Action call) => calls += call;
-        public void RemoveListener(Action call) => calls -= call;
         public void Invoke() => calls?.Invoke();
     }
 
@@ -71,7 +70,6 @@ namespace UnityEngine.Events
     {
         Action<T> calls;
         public void AddListener(Action<T> call) => calls += call;
-        public void RemoveListener(Action<T> call) => calls -= call;
         public void Invoke(T arg) => calls?.Invoke(arg);
     }
 }
@@ -116,7 +114,6 @@ namespace UnityEngine.UI
     {
         float min, max = 1f, current;
         public UnityEvent<float> onValueChanged = new UnityEvent<float>();
-        public float minValue { get => min; set { min = value; this.value = current; } }
         public float maxValue { get => max; set { max = value; this.value = current; } }
         public float value
         {
