@@ -32,7 +32,6 @@ namespace UnityEngine
         public static T[] FindObjectsOfType<T>() where T : Object =>
             Host.objects.Where(g => g && g.activeInHierarchy).SelectMany(g => g.components.OfType<T>()).Where(c => c).ToArray();
 
-        public static T Instantiate<T>(T original) where T : Object => Instantiate(original, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
@@ -564,9 +563,7 @@ namespace UnityEngine
             if (m == null) return;
             try
             {
-                object result = m.Invoke(target, BindingFlags.DoNotWrapExceptions, null,
-                    m.GetParameters().Length == 1 ? new[] { arg } : null, null);
-                if (result is IEnumerator routine && target is MonoBehaviour mb) mb.StartCoroutine(routine);
+                m.Invoke(target, BindingFlags.DoNotWrapExceptions, null, m.GetParameters().Length == 1 ? new[] { arg } : null, null);
             }
             catch (Exception e) { Debug.LogException(e); }
         }
