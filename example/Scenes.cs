@@ -15,7 +15,9 @@ public static class Scenes
         Host.Scenes["LoadingScene"] = () => Add<SceneLoader>("SceneLoader").progressText = Add<Text>("Progress");
         Host.Scenes["MissionMenuScene"] = MissionMenu;
         Host.Scenes["Game_UI"] = GameUI;
-        Host.Scenes["NightGameScene"] = NightGame;
+        Host.Scenes["NightGameScene"] = () => NightGame();
+        Host.Scenes["NightGameScene MP"] = () => OnlineMap(true);
+        Host.Scenes["VacationGameScene MP"] = () => OnlineMap(false);
     }
 
     public static GameObject Obj(string name, Transform parent = null, bool active = true)
@@ -206,11 +208,15 @@ public static class Scenes
         ui.data.spittleSplash.gameObject.SetActive(false);
     }
 
-    // A house of two areas, each with a human and a dog waypoint, as LevelManager sets it up.
+    // A house of two areas, each with a human and a dog waypoint, as LevelManager sets it up; its trigger is the
+    // damage zone, on the layer that rays ignore.
     public static House House(Transform parent)
     {
         var house = Add<House>("House", parent);
         house.gameObject.SetActive(false);
+        house.gameObject.layer = 2;
+        var zone = house.gameObject.AddComponent<BoxCollider>();
+        (zone.isTrigger, zone.center, zone.size) = (true, new Vector3(2, 1.5f, 0), new Vector3(12, 3, 12));
         house.data.areasManager = Add<AreasManager>("Areas", house.transform);
         for (int i = 0; i < 2; i++)
         {
@@ -232,15 +238,33 @@ public static class Scenes
         return point;
     }
 
-    public static void NightGame()
+    // The single game: the player that the level spawns (the dog, whose screen the offline HUD shows) at (0,0,20),
+    // a human AI at (0,0,10) and a dog AI at (0,0,-10) patrolling the house.
+    public static GameObject NightGame(PlayerType role = PlayerType.Dog)
     {
         var level = Add<LevelManager>("LevelManager");
         level.data.houses = new[] { House(level.transform) };
-        GameObject player = Obj("Player", null, false);
-        player.tag = "Player";
+        GameObject player = Players.Make(role, new Vector3(0, 0, 20));
+        player.SetActive(false);
         level.data.Players = new[] { player };
         var missions = Add<MissionsManager>("MissionsManager");
         missions.missionConfigs = new MissionConfig[0];
         Add<GameSingleManager>("GameManager").player = player;
+        Players.AI<HumanAI>(AI_ObjectType.Human, player, new Vector3(0, 0, 10));
+        Players.AI<DogAI>(AI_ObjectType.Dog, player, new Vector3(0, 0, -10));
+        return player;
+    }
+
+    // An online map: the match's manager, proofs and helicopter, the house on the night map, and a copy of each
+    // role's player at (0,0,0) and (0,0,3), whose views no client owns until it takes its own.
+    public static void OnlineMap(bool night)
+    {
+        Add<MissionsManager>("MissionsManager");
+        var gm = Add<GameNetworkManager>("GameManager");
+        gm.gameObject.AddComponent<PhotonView>();
+        (gm.proofs, gm.helicopter) = (new[] { Obj("Proof", null, false) }, Obj("Helicopter", null, false));
+        if (night) House(null).gameObject.SetActive(true);
+        foreach (PlayerType role in new[] { PlayerType.Human, PlayerType.Dog })
+            Players.Make(role, new Vector3(0, 0, 3 * (int)role)).GetComponent<PhotonView>().IsMine = false;
     }
 }

@@ -19,6 +19,7 @@ public abstract class GameTest : IDisposable
         Screen.resolutions = new[] { new Resolution { width = 1280, height = 720, refreshRate = 60 }, new Resolution { width = 1920, height = 1080, refreshRate = 60 } };
         Screen.currentResolution = Screen.resolutions[1];
         GameS.Scene.IsPhoton = GameS.Scene.isGameUI = false;
+        GameManager.Instance = null;
         GameSettingsManager.currentGameLanguage = GameLanguage.Ru;
         GameNetworkManager.playerRole = PlayerType.Human;
         PhotonNetwork.PhotonServerSettings.AppSettings.FixedRegion = null;

@@ -32,7 +32,7 @@ public class HudTests : GameTest
         return gm;
     }
 
-    // A two-player room joined as "Me" holding the human role, and the level's GameNetworkManager.
+    // A two-player room made as "Me" holding the human role, whose map this client has loaded from LoadingScene.
     static GameNetworkManager Match()
     {
         GameS.Scene.IsPhoton = true;
@@ -40,12 +40,12 @@ public class HudTests : GameTest
         PhotonNetwork.NickName = "Me";
         PhotonNetwork.ConnectUsingSettings();
         Host.Run(0.04f);
-        PhotonNetwork.CreateRoom("1", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { { "Human", "Me" }, { "Dog", "Other" } } });
+        PhotonNetwork.CreateRoom("1", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { { "Human", "Me" }, { "Dog", "Other" }, { "Map", "NightGameScene MP" } } });
         Host.Run(0.04f);
-        GameNetworkManager gm = null;
-        Host.Build(() => { Scenes.Audio(); Scenes.GameUI(); gm = Scenes.Add<GameNetworkManager>("GameManager"); });
-        Host.Step();
-        return gm;
+        Host.Build(Scenes.Audio);
+        GameS.Scene.PhotonLoadScene();
+        Host.Run(0.1f);
+        return (GameNetworkManager)GameManager.Instance;
     }
 
     static void Press(KeyCode key)
@@ -65,6 +65,9 @@ public class HudTests : GameTest
 
         PhotonHost.AddRemotePlayer("Other");
         Host.Run(0.04f);
+        Assert.True(Ui.waitingForPlayersScreen.activeSelf);
+        gm.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others); // the other client has loaded the map
+        Host.Step();
         Assert.False(Ui.waitingForPlayersScreen.activeSelf);
         Assert.True(gm.isGame);
         Assert.True(Ui.humanScreen.activeSelf);
@@ -73,6 +76,7 @@ public class HudTests : GameTest
         Meeting_RIV_Mission.houseDamage = 42;
         gm.gameStats.dogKicks = 3;
         gm.gameStats.humanFalls = 1;
+        Escape_RIV_Mission.AcceptMission(false);
         PhotonHost.RemoveRemotePlayer("Other");
         Host.Run(0.04f);
         Assert.False(gm.isGame);
@@ -81,14 +85,17 @@ public class HudTests : GameTest
         Assert.Equal("A player left the game", Ui.gameEndTitle.GetComponent<Text>().text);
         Assert.Equal(new[] { "42", "3", "1" }, new[] { Ui.gameEndScreenDamageText, Ui.gameEndScreenDogKicksText, Ui.gameEndScreenHumanFallsText }.Select(t => t.text));
         Assert.True(Cursor.visible);
+        Host.Run(121);
+        Assert.Equal("A player left the game", Ui.gameEndTitle.GetComponent<Text>().text);
 
         GameUIManager.Instance.OnClick_Exit();
         Host.Run(0.1f);
         Assert.False(PhotonNetwork.InRoom);
         Assert.False(GameS.Scene.IsPhoton);
-        Assert.Equal(new[] { "LoadingScene", "MainMenuScene" }, SceneManager.loaded);
+        Assert.Equal(new[] { "LoadingScene", "MainMenuScene" }, SceneManager.loaded.TakeLast(2));
         Assert.False(GameUIManager.Instance);
         Assert.Equal(CursorLockMode.None, Cursor.lockState);
+        Assert.All(MainMenuManager.Instance.data.multiplayerBtns, b => Assert.True(b.interactable));
     }
 
     [Fact]
@@ -221,9 +228,9 @@ public class HudTests : GameTest
     {
         GameSettingsManager.currentGameLanguage = GameLanguage.Eng;
         Text label = null;
+        Game();
         Host.Build(() =>
         {
-            Scenes.GameUI();
             var c = Scenes.Add<LocalizationComponent>("Label");
             label = c.gameObject.AddComponent<Text>();
             c.key = "game_UI_stand_text";
@@ -235,7 +242,7 @@ public class HudTests : GameTest
     [Fact]
     public void KeyGivesRuOrEngTextAndUnknownKeyEmpty()
     {
-        Load("Game_UI");
+        Game();
         Assert.Equal("Сбежать", LocalizationManager.Instance.GetTextByKey("Escape_RIV"));
         GameSettingsManager.currentGameLanguage = GameLanguage.Eng;
         Assert.Equal("Escape", LocalizationManager.Instance.GetTextByKey("Escape_RIV"));
@@ -361,10 +368,10 @@ public class HudTests : GameTest
         hands.ClearHands();
         Assert.False(hands.GetGameObject(PropType.Knife_Prop).activeSelf);
 
-        Load("NightGameScene MP", 0.02f);
+        Load("MainMenuScene", 0.02f);
         Assert.True(sky);
         Assert.False(plain);
-        Assert.Equal(new[] { "NightGameScene MP" }, Analytics.events);
+        Assert.Equal(new[] { "MainMenuScene" }, Analytics.events);
 
         FileLoader.SaveFile("stats", new GameStats { damage = 5, dogKicks = 2 });
         Assert.True(FileLoader.IsFileExits("stats"));

@@ -275,9 +275,12 @@ public class MenuTests : GameTest
         PhotonNetwork.CurrentRoom.SetCustomProperties(new Hashtable { { "Human", "Friend" } });
         Click.OnClick_StartGame();
         Host.Run(0.1f);
-        Assert.Equal("LoadingScene", SceneManager.loaded[1]);
-        Assert.Contains("Game_UI", SceneManager.loaded);
-        Assert.Equal("NightGameScene MP", SceneManager.GetActiveScene().name);
+        Assert.Equal(new[] { "MainMenuScene", "LoadingScene", "Game_UI", "NightGameScene MP" }, SceneManager.loaded);
+        GameManager.Instance.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others); // the friend's client has loaded the map
+        Host.Step();
+        Assert.Equal(MissionNames.Meeting_RIV, MissionsManager.Instance.currentMission);
+        Assert.Equal(new[] { PlayerType.Dog }, Object.FindObjectsOfType<PlayerController>().Where(p => p.isPlayer).Select(p => p.playerType));
+        Assert.Equal(2, Object.FindObjectsOfType<PlayerController>().Length);
     }
 
     [Fact]

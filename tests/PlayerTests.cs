@@ -17,52 +17,22 @@ public class PlayerTests : GameTest
     Transform Cam => player.transform.Find("Camera");
     Area[] Areas => Level.data.houses[0].AreasManager.data.areas;
 
-    // Loads NightGameScene through LoadingScene with a player at (0,0,20) that the level spawns and, if asked, a human AI at (0,0,10).
+    // Loads NightGameScene through LoadingScene with a player of `type` at (0,0,20) that the level spawns and its human AI at (0,0,10).
     // The ragdoll's hips sit at hip height and size, so rays to the feet or down from the camera meet the body, not the hips box.
-    void Night(PlayerType type = PlayerType.Human, bool withAI = false, Action<House> house = null)
+    void Night(PlayerType type = PlayerType.Human, Action<House> house = null)
     {
         Host.Scenes["NightGameScene"] = () =>
         {
-            NightGame();
-            var level = Object.FindObjectOfType<LevelManager>();
-            house?.Invoke(level.data.houses[0]);
-            player = Players.Make(type, new Vector3(0, 0, 20));
-            player.SetActive(false);
+            player = NightGame(type);
+            house?.Invoke(Object.FindObjectOfType<LevelManager>().data.houses[0]);
             player.transform.Find("Spine").localPosition = new Vector3(0, 1, 0);
             player.transform.Find("Spine/Hips").GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.3f, 0.3f);
-            level.data.Players = new[] { player };
-            Object.FindObjectOfType<GameSingleManager>().player = player;
-            if (withAI) ai = MakeAI();
         };
         Host.Build(Audio);
         GameS.Scene.LoadScene("NightGameScene");
         Host.Run(0.1f);
+        ai = Object.FindObjectOfType<HumanAI>();
         GameSettingsManager.mouseSensitivity = 5;
-    }
-
-    HumanAI MakeAI()
-    {
-        var ai = Add<HumanAI>("HumanAI");
-        GameObject go = ai.gameObject;
-        go.transform.position = new Vector3(0, 0, 10);
-        go.AddComponent<Animator>();
-        go.AddComponent<AnimatorController>();
-        go.AddComponent<AI_View>();
-        go.AddComponent<AI_Hearing>().data.hearingRadius = 8;
-        go.AddComponent<AI_Audio>().hearSource = go.AddComponent<AudioSource>();
-        var body = go.AddComponent<BoxCollider>();
-        body.center = new Vector3(0, 1, 0);
-        body.size = new Vector3(1, 2, 1);
-        Add<AI_Eyes>("Eyes", go.transform).transform.localPosition = new Vector3(0, 1.6f, 0);
-        go.transform.Find("Eyes").gameObject.AddComponent<BoxCollider>().isTrigger = true;
-        ai.data.type = AI_ObjectType.Human;
-        ai.data.grabRadius = 1.5f;
-        ai.data.head = ai.data.headLookAtPoint = Obj("Head", go.transform).transform;
-        ai.data.head.localPosition = new Vector3(0, 1.7f, 0);
-        ai.data.playerPos = player.transform;
-        ai.data.playerCamera = player.transform.Find("Camera");
-        ai.data.grabCamera = Obj("GrabCamera", null, false).transform;
-        return ai;
     }
 
     static void Press(KeyCode key) { Input.SetKey(key, true); Host.Step(); Input.SetKey(key, false); }
@@ -116,7 +86,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void LevelSetupActivatesTheHouseAndGivesTheAIItsWayPoints()
     {
-        Night(withAI: true);
+        Night();
         Assert.True(Level.data.houses[0].gameObject.activeSelf);
         Assert.Equal(Areas.Select(a => a.data.humanWayPoint), Level.data.humanWayPoints);
         Assert.Equal(Areas.Select(a => a.data.dogWayPoint), Level.data.dogWayPoints);
@@ -144,7 +114,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void OnlyActiveHumanWayPointsAreCollected()
     {
-        Night(withAI: true, house: h => h.data.areasManager.transform.GetChild(1).GetComponent<Area>().data.humanWayPoint.isActive = false);
+        Night(house: h => h.data.areasManager.transform.GetChild(1).GetComponent<Area>().data.humanWayPoint.isActive = false);
         Assert.Equal(new[] { Areas[0].data.humanWayPoint }, Level.data.humanWayPoints);
         Assert.Equal(2, Level.data.dogWayPoints.Count);
         Assert.Equal(new[] { Areas[0].data.humanWayPoint }, ai.data.wayPoints);
@@ -166,10 +136,12 @@ public class PlayerTests : GameTest
     [Fact]
     public void AIPatrolsItsWayPointsAndRefillsThem()
     {
-        Night(withAI: true, house: h =>
+        Night(house: h =>
         {
+            // Off the grid: the last step toward it leaves a rounding error that stoppingDistance 0 must not wait for.
             foreach (var spot in h.GetComponentsInChildren<AI_AnimatorInteractive>(true))
             {
+                spot.transform.position = new Vector3(-3, 0, 2.8f);
                 spot.moveToPos = true;
                 spot.interactivePos = Obj("Seat", spot.transform).transform;
                 spot.interactivePos.localPosition = new Vector3(0, 0, -1);
@@ -199,8 +171,8 @@ public class PlayerTests : GameTest
     [Fact]
     public void AIHearsFollowsGrabsAndResetsThePlayer()
     {
-        Night(withAI: true);
-        var hearing = AI_Hearing.Instance;
+        Night();
+        var hearing = ai.GetComponent<AI_Hearing>();
         hearing.Hear(new Vector3(2, 0, 10));
         hearing.Hear(new Vector3(2, 0, 10));
         Near(new Vector3(2, 0, 10), ai.data.navAgent.destination);
@@ -234,7 +206,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void WorryBelowTenWaitsAndAtTenSendsTheAI()
     {
-        Night(withAI: true);
+        Night();
         var hearing = ai.GetComponent<AI_Hearing>();
         Vector3 patrol = ai.data.navAgent.destination;
         ai.transform.position = new Vector3(0, 0, 10);
@@ -252,7 +224,7 @@ public class PlayerTests : GameTest
     [Fact]
     public void AILosesThePlayerAfterSevenSecondsUnseen()
     {
-        Night(withAI: true);
+        Night();
         player.transform.position = new Vector3(0, 0, 40);
         Transform eyes = ai.transform.Find("Eyes");
         eyes.SendMessage("OnTriggerStay", player.GetComponent<CharacterController>());

@@ -20,7 +20,8 @@ public class RoleTests : GameTest
     static string Text(string key) => LocalizationManager.Instance.GetTextByKey(key);
     static MissionNames Current => MissionsManager.Instance.currentMission;
 
-    // An online match: this client plays `role`; the other player's copy reads no input.
+    // An online match on `map`, started from LoadingScene as the room's master: this client plays `role`, the other
+    // player joins and loads the map too.
     void Online(PlayerType role, string map = "NightGameScene MP", System.Action scene = null)
     {
         GameS.Scene.IsPhoton = true;
@@ -28,37 +29,31 @@ public class RoleTests : GameTest
         PhotonNetwork.ConnectUsingSettings();
         Host.Step();
         bool h = role == PlayerType.Human;
-        PhotonNetwork.CreateRoom("room", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { ["Human"] = h ? "me" : "other", ["Dog"] = h ? "other" : "me" } });
-        Host.Step();
-        Host.Scenes[map] = () =>
-        {
-            Audio();
-            Add<MissionsManager>("MissionsManager");
-            gm = Add<GameNetworkManager>("GameManager");
-            (gm.proofs, gm.helicopter) = (new[] { Obj("Proof", null, false) }, Obj("Helicopter", null, false));
-            human = Players.Make(PlayerType.Human);
-            dog = Players.Make(PlayerType.Dog, new Vector3(0, 0, 3));
-            GameObject other = h ? dog : human;
-            other.GetComponent<PlayerController>().Disable();
-            other.GetComponent<PhotonView>().IsMine = false;
-            scene?.Invoke();
-        };
-        SceneManager.LoadScene(map);
-        SceneManager.LoadScene("Game_UI", LoadSceneMode.Additive);
+        PhotonNetwork.CreateRoom("room", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { ["Human"] = h ? "me" : "other", ["Dog"] = h ? "other" : "me", ["Map"] = map } });
         Host.Step();
         PhotonHost.AddRemotePlayer("other");
+        Host.Scenes[map] += () =>
+        {
+            (human, dog) = (Object.FindObjectOfType<HumanPlayerController>().gameObject, Object.FindObjectOfType<DogPlayerController>().gameObject);
+            scene?.Invoke();
+        };
+        Host.Build(Audio);
+        GameS.Scene.PhotonLoadScene();
         Host.Run(0.1f);
+        gm = (GameNetworkManager)GameManager.Instance;
+        gm.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others);
+        Host.Step();
     }
 
     static void Press(KeyCode key) { Input.SetKey(key, true); Host.Step(); Input.SetKey(key, false); Host.Step(); }
     static void Hold(float seconds) { Input.SetMouseButton(0, true); Host.Run(seconds); Input.SetMouseButton(0, false); Host.Step(); }
 
-    // An object with a collider on the interactive layer at eye height.
+    // An object with a collider at eye height, on the interactive layer if it is interactive.
     static T Thing<T>(float x, float z) where T : Component
     {
         GameObject go = Obj(typeof(T).Name);
         go.AddComponent<BoxCollider>();
-        go.layer = Players.InteractiveLayer;
+        go.layer = typeof(InteractiveObject).IsAssignableFrom(typeof(T)) ? Players.InteractiveLayer : 0;
         go.transform.position = new Vector3(x, 1.6f, z);
         return go.AddComponent<T>();
     }
@@ -94,6 +89,7 @@ public class RoleTests : GameTest
             far = Thing<Propanel_PropInteractive>(0, 11);
         });
         PlayerHandsController hands = Human.handsController;
+        Press(KeyCode.C);
         Press(KeyCode.E);
         hands.SendMessage("OnObject_PickedUP");
         for (int shot = 0; shot < 7; shot++)
@@ -102,6 +98,8 @@ public class RoleTests : GameTest
             if (shot < 6) hands.SendMessage("OnGun_Shoot");
         }
         Assert.True(Human.bullets == 0 && Human.data.shootAudioSource.isPlaying);
+        // The dog's copy is the other client's: it reads none of this client's clicks and keys.
+        Assert.True(Human.photonView.IsMine && !Dog.photonView.IsMine && Dog.data.isStand && Dog.data.spittles.All(s => !s.activeSelf));
         Assert.Contains("dog_down_ach", SteamHost.Achievements);
         Assert.False(vase.gameObject.activeSelf || near.gameObject.activeSelf);
         Assert.True(far.gameObject.activeSelf);
@@ -155,11 +153,17 @@ public class RoleTests : GameTest
         Assert.True(Dog.data.canSpittle);
         for (int i = 0; i < 2; i++) Dog.Eat(60);
         Assert.True(Dog.data.poopPower == 100 && d.eatAudio.isPlaying && Ui.poopIndicator.fillAmount == 1);
-        Dog.InZone = true;
+        House house = Object.FindObjectOfType<House>();
+        Collider body = dog.GetComponent<CharacterController>();
+        house.SendMessage("OnTriggerEnter", body);
         Press(KeyCode.Q);
         Assert.Contains("surprise_ach", SteamHost.Achievements);
         Assert.True(d.poopAudio.isPlaying && Dog.data.poopPower == 0 && Ui.houseDamageIndicatorText.text == "25%");
         Assert.Single(d.poops, p => p.activeSelf);
+        house.SendMessage("OnTriggerExit", body);
+        Dog.Eat(100);
+        Press(KeyCode.Q);
+        Assert.Equal("25%", Ui.houseDamageIndicatorText.text);
         Press(KeyCode.C);
         Assert.True(!Dog.data.isStand && dog.GetComponent<PlayerBodyIK>().isHeadIK);
         Assert.True(dog.GetComponent<CharacterController>().height == 1 && dog.GetComponent<CapsuleCollider>().direction == 2);
@@ -263,7 +267,7 @@ public class RoleTests : GameTest
         var at = new Vector3(0, 1.6f, 2);
         dog.GetComponent<PhotonView>().RPC("RPC_Spittle", RpcTarget.All, 0, 0, at, Quaternion.identity, 0.5f);
         GameObject spittle = Dog.data.spittles[0], blot = Dog.data.spittleBlots[0];
-        spittle.GetComponent<Spittle>().InZone = true;
+        Object.FindObjectOfType<House>().SendMessage("OnTriggerEnter", spittle.GetComponent<Collider>());
         spittle.SendMessage("OnCollisionEnter", new Collision(wall, new ContactPoint(at, Vector3.back)));
         Assert.False(spittle.activeSelf);
         Assert.True(Ui.houseDamageIndicatorText.text == "15%" && Ui.houseDamageIndicator.fillAmount == 0.15f);
@@ -379,11 +383,9 @@ public class RoleTests : GameTest
             return d;
         }
         Host.Build(Audio);
-        Host.Scenes["NightGameScene"] += () =>
+        Host.Scenes["NightGameScene"] = () =>
         {
-            player = Players.Make(PlayerType.Human);
-            Object.FindObjectOfType<GameSingleManager>().player = player;
-            Object.FindObjectOfType<LevelManager>().data.Players[0] = player;
+            player = NightGame(PlayerType.Human);
             house = S<Infiltrate_the_house_SIN_Mission_Trigger>();
             door = Door();
             door.gameObject.AddComponent<Find_DoorKeyDoorObject_Night_SIN_Mission_Interactive>();
@@ -474,6 +476,7 @@ public class RoleTests : GameTest
         chapter.ChapterComplete();
         Host.Run(0.2f);
         Assert.True(SceneManager.GetActiveScene().name == "MainMenuScene" && Cursor.visible);
+        Assert.Equal(new[] { "LoadingScene", "MainMenuScene" }, SceneManager.loaded.TakeLast(2));
     }
 
     [Fact]

@@ -33,7 +33,7 @@ namespace GameS
         public void ChapterComplete()
         {
             GameUIManager.Instance.ChangeCursorStatus(true);
-            Scene.LoadScene("MainMenuScene", true);
+            Scene.LoadScene("MainMenuScene", false);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace GameS
         public int humanFalls;
     }
 
-    // Online match: waits for both players, starts the map's first mission, ends when a player leaves.
+    // Online match: waits for every player to load the map, starts the map's first mission, ends when a player leaves.
     public class GameNetworkManager : GameManager
     {
         public static PlayerType playerRole;
@@ -21,6 +21,7 @@ namespace GameS
         public GameObject[] proofs;
         public GameObject helicopter;
         private bool isStarted;
+        private int loadedPlayers;
 
         protected override void Awake()
         {
@@ -39,11 +40,20 @@ namespace GameS
         private void Start()
         {
             GameUIManager.Instance.OnAllPlayers_Waiting();
+            photonView.RPC("RPC_PlayerLoaded", RpcTarget.AllBuffered);
+        }
+
+        // Each client tells the room that it has loaded the map.
+        [PunRPC]
+        private void RPC_PlayerLoaded()
+        {
+            loadedPlayers++;
         }
 
         private void Update()
         {
-            if (!isStarted && PhotonNetwork.CurrentRoom.PlayerCount >= PhotonNetwork.CurrentRoom.MaxPlayers)
+            if (!isStarted && PhotonNetwork.CurrentRoom.PlayerCount >= PhotonNetwork.CurrentRoom.MaxPlayers
+                && loadedPlayers >= PhotonNetwork.CurrentRoom.PlayerCount)
                 StartMatch();
         }
 
@@ -51,6 +61,15 @@ namespace GameS
         {
             isStarted = true;
             GameUIManager.Instance.OnAllPlayers_Loaded();
+
+            // This client plays its own role's copy; the other role's copy is the other client's.
+            foreach (PlayerController player in FindObjectsOfType<PlayerController>())
+            {
+                if (player.playerType == playerRole)
+                    player.photonView.RequestOwnership();
+                else
+                    player.Disable();
+            }
 
             isGame = true;
             GameUIManager.Instance.InitUI(playerRole);
@@ -70,6 +89,8 @@ namespace GameS
         public override void EndGame(GameEndCondition condition)
         {
             gameStats.damage = (int)Meeting_RIV_Mission.houseDamage;
+            // The end is final: the missions stop tracking, so no timer ends the game again.
+            MissionsManager.Instance.OnTracking = null;
             base.EndGame(condition);
         }
 

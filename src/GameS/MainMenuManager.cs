@@ -48,6 +48,7 @@ namespace GameS
             // started.
             if(PhotonNetwork.NetworkClientState == ClientState.ConnectedToMasterServer)
             {
+                foreach (Selectable button in data.multiplayerBtns) button.interactable = true;
                 data.connectingToServersScreen.SetActive(false);
                 data.reConnectBtn.SetActive(false);
 
@@ -57,6 +58,7 @@ namespace GameS
             }
             else if(PhotonNetwork.NetworkClientState == ClientState.JoinedLobby)
             {
+                foreach (Selectable button in data.multiplayerBtns) button.interactable = true;
                 data.connectingToServersScreen.SetActive(false);
                 data.reConnectBtn.SetActive(false);
 

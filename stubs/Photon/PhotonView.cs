@@ -7,7 +7,7 @@ using UnityEngine;
 
 namespace Photon.Pun
 {
-    public enum RpcTarget { All, Others }
+    public enum RpcTarget { All, AllBuffered, Others }
 
     [AttributeUsage(AttributeTargets.Method)]
     public class PunRPC : Attribute { }
@@ -56,7 +56,7 @@ namespace Photon.Pun
 
         public void RequestOwnership() => IsMine = true;
 
-        // All and Others both run once here: this process holds the only copy of the view.
+        // All, AllBuffered and Others all run once here: this process holds the only copy of the view.
         public void RPC(string methodName, RpcTarget target, params object[] parameters)
         {
             object[] args = parameters ?? new object[0];

@@ -31,16 +31,17 @@ namespace UnityEngine.AI
             if (!hasPath) return;
             Vector3 to = target - transform.position;
             float dist = to.magnitude;
-            if (dist > stoppingDistance && dist > 1e-4f)
+            if (dist > stoppingDistance)
             {
                 if (isStopped) return;
                 Vector3 dir = to / dist;
-                float step = Mathf.Min(speed * Time.deltaTime, dist);
-                transform.position += dir * step;
+                float step = speed * Time.deltaTime;
+                // Within one step the agent ends exactly on its destination.
+                transform.position = step >= dist ? target : transform.position + dir * step;
                 velocity = dir * speed;
-                dist -= step;
+                dist = System.Math.Max(dist - step, 0);
             }
-            if (dist <= stoppingDistance || dist <= 1e-4f) { hasPath = false; velocity = Vector3.zero; }
+            if (dist <= stoppingDistance) { hasPath = false; velocity = Vector3.zero; }
         }
     }
 }

@@ -1,4 +1,5 @@
-// Builds a player as its prefab would: controller, movement, camera, hands, ragdoll and the role's parts.
+// Builds a player and an AI as their prefabs would: the player's controller, movement, camera, hands, ragdoll and
+// the role's parts; the AI's walking body, eyes, hearing and sound.
 using System.Linq;
 using GameS;
 using Photon.Pun;
@@ -112,6 +113,8 @@ public static class Players
         dog.data.characterControllerHeightRise = 2;
         dog.data.characterColliderHeightSit = 1;
         dog.data.characterColliderHeightRise = 2;
+        dog.data.characterControllerCenterSit = dog.data.characterColliderCenterSit = new Vector3(0, 0.5f, 0);
+        dog.data.characterControlleCenterRise = dog.data.characterColliderCenterRise = new Vector3(0, 1, 0);
         dog.data.spittleAudio = player.AddComponent<AudioSource>();
         dog.data.eatAudio = player.AddComponent<AudioSource>();
         dog.data.poopAudio = player.AddComponent<AudioSource>();
@@ -124,6 +127,33 @@ public static class Players
         dog.data.poopsParent = Pool<Poop>("Poops", player.transform, 2);
         foreach (Transform blot in dog.data.spittleBlotParent.transform) blot.gameObject.AddComponent<AudioSource>();
         return dog;
+    }
+
+    // An AI that patrols the level's waypoints of its type and grabs `player` when it catches it.
+    public static T AI<T>(AI_ObjectType type, GameObject player, Vector3 position) where T : AI_Object
+    {
+        var ai = Add<T>(type + "AI");
+        GameObject go = ai.gameObject;
+        go.transform.position = position;
+        go.AddComponent<Animator>();
+        go.AddComponent<AnimatorController>();
+        go.AddComponent<AI_View>();
+        go.AddComponent<AI_Hearing>().data.hearingRadius = 8;
+        go.AddComponent<AI_Audio>().hearSource = go.AddComponent<AudioSource>();
+        var body = go.AddComponent<BoxCollider>();
+        body.center = new Vector3(0, 1, 0);
+        body.size = new Vector3(1, 2, 1);
+        var eyes = Add<AI_Eyes>("Eyes", go.transform);
+        eyes.transform.localPosition = new Vector3(0, 1.6f, 0);
+        eyes.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        ai.data.type = type;
+        ai.data.grabRadius = 1.5f;
+        ai.data.head = ai.data.headLookAtPoint = Obj("Head", go.transform).transform;
+        ai.data.head.localPosition = new Vector3(0, 1.7f, 0);
+        ai.data.playerPos = player.transform;
+        ai.data.playerCamera = player.transform.Find("Camera");
+        ai.data.grabCamera = Obj("GrabCamera", null, false).transform;
+        return ai;
     }
 
     // A pool of inactive objects under one parent, as the dog's spittles, blots and poops are.
