@@ -66,8 +66,8 @@ public class HudTests : GameTest
         PhotonHost.AddRemotePlayer("Other");
         Host.Run(0.04f);
         Assert.True(Ui.waitingForPlayersScreen.activeSelf);
-        gm.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others); // the other client has loaded the map
-        Host.Step();
+        PhotonHost.RemoteRPC(gm.photonView, "RPC_PlayerLoaded"); // the other client has loaded the map
+        Host.Run(0.04f);
         Assert.False(Ui.waitingForPlayersScreen.activeSelf);
         Assert.True(gm.isGame);
         Assert.True(Ui.humanScreen.activeSelf);

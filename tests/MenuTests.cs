@@ -276,8 +276,8 @@ public class MenuTests : GameTest
         Click.OnClick_StartGame();
         Host.Run(0.1f);
         Assert.Equal(new[] { "MainMenuScene", "LoadingScene", "Game_UI", "NightGameScene MP" }, SceneManager.loaded);
-        GameManager.Instance.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others); // the friend's client has loaded the map
-        Host.Step();
+        PhotonHost.RemoteRPC(GameManager.Instance.photonView, "RPC_PlayerLoaded"); // the friend's client has loaded the map
+        Host.Run(0.04f);
         Assert.Equal(MissionNames.Meeting_RIV, MissionsManager.Instance.currentMission);
         Assert.Equal(new[] { PlayerType.Dog }, Object.FindObjectsOfType<PlayerController>().Where(p => p.isPlayer).Select(p => p.playerType));
         Assert.Equal(2, Object.FindObjectsOfType<PlayerController>().Length);

@@ -429,6 +429,7 @@ public class PlayerTests : GameTest
         Night(PlayerType.Dog);
         Press(KeyCode.C);
         Mouse(0, -90);
+        Assert.Equal(0, player.transform.position.y, 3);
         var pot = Thing<PropInteractive>();
         Press(KeyCode.E);
         Assert.Null(Hands.data.TakenItem);

@@ -41,8 +41,8 @@ public class RoleTests : GameTest
         GameS.Scene.PhotonLoadScene();
         Host.Run(0.1f);
         gm = (GameNetworkManager)GameManager.Instance;
-        gm.photonView.RPC("RPC_PlayerLoaded", RpcTarget.Others);
-        Host.Step();
+        PhotonHost.RemoteRPC(gm.photonView, "RPC_PlayerLoaded");
+        Host.Run(0.04f);
     }
 
     static void Press(KeyCode key) { Input.SetKey(key, true); Host.Step(); Input.SetKey(key, false); Host.Step(); }

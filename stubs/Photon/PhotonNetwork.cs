@@ -206,6 +206,10 @@ namespace Photon.Pun
             });
         }
 
+        // An RPC that the other client sends to its copy of `view`; the server hands it on with the next frame.
+        public static void RemoteRPC(PhotonView view, string methodName, params object[] parameters) =>
+            PhotonNetwork.Later(() => view.RPC(methodName, RpcTarget.Others, parameters));
+
         public static void ListRoom(string name, Hashtable props, int playerCount, int maxPlayers)
         {
             var info = new RoomInfo(name, props, maxPlayers) { count = playerCount };
