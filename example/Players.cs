@@ -69,7 +69,9 @@ public static class Players
 
             var ik = player.AddComponent<PlayerBodyIK>();
             ik.playerCamera = camera.gameObject;
+            // The hips sit at hip height and size, so rays to the feet or down from the camera meet the body.
             Transform spine = Obj("Spine", player.transform).transform;
+            spine.localPosition = new Vector3(0, 1, 0);
             ik.chest = Obj("Chest", spine).transform;
             ik.head = Obj("Head", ik.chest).transform;
             ik.hands = new Transform[0];
@@ -80,7 +82,7 @@ public static class Players
             var bone = Add<RagdollComponent>("Hips", spine);
             bone.isResetPosition = true;
             bone.isHead = true;
-            bone.gameObject.AddComponent<BoxCollider>();
+            bone.gameObject.AddComponent<BoxCollider>().size = new Vector3(0.4f, 0.3f, 0.3f);
             ragdoll.centerPoint = bone.transform;
             ragdoll.rigidbodies = new[] { bone.GetComponent<Rigidbody>() };
             ragdoll.resetRagdolls = new[] { bone };

@@ -18,15 +18,12 @@ public class PlayerTests : GameTest
     Area[] Areas => Level.data.houses[0].AreasManager.data.areas;
 
     // Loads NightGameScene through LoadingScene with a player of `type` at (0,0,20) that the level spawns and its human AI at (0,0,10).
-    // The ragdoll's hips sit at hip height and size, so rays to the feet or down from the camera meet the body, not the hips box.
     void Night(PlayerType type = PlayerType.Human, Action<House> house = null)
     {
         Host.Scenes["NightGameScene"] = () =>
         {
             player = NightGame(type);
             house?.Invoke(Object.FindObjectOfType<LevelManager>().data.houses[0]);
-            player.transform.Find("Spine").localPosition = new Vector3(0, 1, 0);
-            player.transform.Find("Spine/Hips").GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.3f, 0.3f);
         };
         Host.Build(Audio);
         GameS.Scene.LoadScene("NightGameScene");
