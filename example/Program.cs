@@ -1,6 +1,7 @@
-// Starts the game as the engine would: MainMenuScene, then Play Solo into MissionMenuScene and its accept.
+// Starts the game as the engine would: MainMenuScene, then Play Solo into MissionMenuScene, its accept, and a walk of the spawned player.
 using System;
 using System.IO;
+using System.Linq;
 using GameS;
 using Photon.Pun;
 using UnityEngine;
@@ -34,5 +35,6 @@ Vector3 start = player.transform.position;
 Input.SetAxis("Vertical", 1);
 Host.Run(1);
 Input.SetAxis("Vertical", 0);
-Console.WriteLine($"Player: {player.playerType}, active {player.gameObject.activeSelf}, walked {Vector3.Distance(start, player.transform.position):0.0} m under input; AIs patrolling: {UnityEngine.Object.FindObjectsOfType<AI_Object>().Length}");
+string ais = string.Join(", ", UnityEngine.Object.FindObjectsOfType<AI_Object>().Select(ai => $"{ai.name} at {ai.transform.position} heading to {ai.GetComponent<UnityEngine.AI.NavMeshAgent>().destination}"));
+Console.WriteLine($"Player: {player.playerType}, walked {Vector3.Distance(start, player.transform.position):0.0} m under input; patrolling: {ais}");
 Console.WriteLine($"Errors: {Host.Errors.Count}");
