@@ -48,21 +48,14 @@ namespace GameS
             // started.
             if(PhotonNetwork.NetworkClientState == ClientState.ConnectedToMasterServer)
             {
-                foreach (Selectable button in data.multiplayerBtns) button.interactable = true;
-                data.connectingToServersScreen.SetActive(false);
-                data.reConnectBtn.SetActive(false);
-
-                RegionDropdown_Update();
+                // Already connected: the menu shows what OnConnectedToMaster shows.
+                OnConnectedToMaster();
 
                 PhotonNetwork.JoinLobby();
             }
             else if(PhotonNetwork.NetworkClientState == ClientState.JoinedLobby)
             {
-                foreach (Selectable button in data.multiplayerBtns) button.interactable = true;
-                data.connectingToServersScreen.SetActive(false);
-                data.reConnectBtn.SetActive(false);
-
-                RegionDropdown_Update();
+                OnConnectedToMaster();
             }
             else
             {
