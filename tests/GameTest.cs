@@ -1,8 +1,10 @@
 // Each test starts from a clean engine and clean game statics; tests run one at a time.
 using System;
 using System.IO;
+using ExitGames.Client.Photon;
 using GameS;
 using Photon.Pun;
+using Photon.Realtime;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -31,6 +33,22 @@ public abstract class GameTest : IDisposable
     {
         SceneManager.LoadScene(scene);
         Host.Run(seconds);
+    }
+
+    // This client, `nickName`, makes a two-player room with these roles and map and, as its master, loads the map
+    // from LoadingScene as the menu's start does; the other player has not joined yet.
+    protected static GameNetworkManager LoadMatch(string nickName, string human, string dog, string map = "NightGameScene MP")
+    {
+        GameS.Scene.IsPhoton = true;
+        PhotonNetwork.NickName = nickName;
+        PhotonNetwork.ConnectUsingSettings();
+        Host.Run(0.04f);
+        PhotonNetwork.CreateRoom("1", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { { "Human", human }, { "Dog", dog }, { "Map", map } } });
+        Host.Run(0.04f);
+        Host.Build(Scenes.Audio);
+        GameS.Scene.PhotonLoadScene();
+        Host.Run(0.1f);
+        return (GameNetworkManager)GameManager.Instance;
     }
 
     public void Dispose()

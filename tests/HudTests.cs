@@ -1,8 +1,6 @@
 using System.Linq;
-using ExitGames.Client.Photon;
 using GameS;
 using Photon.Pun;
-using Photon.Realtime;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Analytics;
@@ -32,20 +30,11 @@ public class HudTests : GameTest
         return gm;
     }
 
-    // A two-player room made as "Me" holding the human role, whose map this client has loaded from LoadingScene.
+    // A two-player room made as "Me" holding the human role, whose map this client has loaded.
     static GameNetworkManager Match()
     {
-        GameS.Scene.IsPhoton = true;
         GameNetworkManager.playerRole = PlayerType.Dog;
-        PhotonNetwork.NickName = "Me";
-        PhotonNetwork.ConnectUsingSettings();
-        Host.Run(0.04f);
-        PhotonNetwork.CreateRoom("1", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { { "Human", "Me" }, { "Dog", "Other" }, { "Map", "NightGameScene MP" } } });
-        Host.Run(0.04f);
-        Host.Build(Scenes.Audio);
-        GameS.Scene.PhotonLoadScene();
-        Host.Run(0.1f);
-        return (GameNetworkManager)GameManager.Instance;
+        return LoadMatch("Me", "Me", "Other");
     }
 
     static void Press(KeyCode key)

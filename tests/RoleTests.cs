@@ -1,8 +1,6 @@
 using System.Linq;
-using ExitGames.Client.Photon;
 using GameS;
 using Photon.Pun;
-using Photon.Realtime;
 using Steamworks;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -24,23 +22,14 @@ public class RoleTests : GameTest
     // player joins and loads the map too.
     void Online(PlayerType role, string map = "NightGameScene MP", System.Action scene = null)
     {
-        GameS.Scene.IsPhoton = true;
-        PhotonNetwork.NickName = "me";
-        PhotonNetwork.ConnectUsingSettings();
-        Host.Step();
-        bool h = role == PlayerType.Human;
-        PhotonNetwork.CreateRoom("room", new RoomOptions { MaxPlayers = 2, CustomRoomProperties = new Hashtable { ["Human"] = h ? "me" : "other", ["Dog"] = h ? "other" : "me", ["Map"] = map } });
-        Host.Step();
-        PhotonHost.AddRemotePlayer("other");
         Host.Scenes[map] += () =>
         {
             (human, dog) = (Object.FindObjectOfType<HumanPlayerController>().gameObject, Object.FindObjectOfType<DogPlayerController>().gameObject);
             scene?.Invoke();
         };
-        Host.Build(Audio);
-        GameS.Scene.PhotonLoadScene();
-        Host.Run(0.1f);
-        gm = (GameNetworkManager)GameManager.Instance;
+        bool h = role == PlayerType.Human;
+        gm = LoadMatch("me", h ? "me" : "other", h ? "other" : "me", map);
+        PhotonHost.AddRemotePlayer("other");
         PhotonHost.RemoteRPC(gm.photonView, "RPC_PlayerLoaded");
         Host.Run(0.04f);
     }
