@@ -147,9 +147,11 @@ public class HudTests : GameTest
         Game();
         GameUIManager ui = GameUIManager.Instance;
         PlayerStats stats = null;
-        Host.Build(() => stats = Scenes.Add<PlayerStats>("Player"));
+        Host.Build(() => (stats = Scenes.Add<PlayerStats>("Player")).gameObject.AddComponent<ControllerDamage>());
         stats.Damage(30);
         Assert.Equal(0.7f, Ui.HPIndicator.fillAmount, 3);
+        Press(KeyCode.Q); // a hit of 5 to 14
+        Assert.True(stats.health is >= 56 and <= 65 && Ui.HPIndicator.fillAmount == stats.health / 100f);
         ui.OnPoopIndicator_Update(40);
         Assert.Equal(0.4f, Ui.poopIndicator.fillAmount, 3);
         Meeting_RIV_Mission.houseDamage = 42;

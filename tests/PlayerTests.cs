@@ -421,11 +421,14 @@ public class PlayerTests : GameTest
     }
 
     [Fact]
-    public void ASittingDogGetsTheStandAlertInsteadOfThePickup()
+    public void ASittingDogDropsItsPropAndGetsTheStandAlertInsteadOfThePickup()
     {
         Night(PlayerType.Dog);
-        Press(KeyCode.C);
         Mouse(0, -90);
+        PickUp<PropInteractive>(PropType.SM_Prop_Pot_01);
+        Press(KeyCode.C);
+        Assert.Equal("Hand_Drop", Hands.GetComponent<Animator>().GetState());
+        Hands.SendMessage("OnObject_Drop");
         Assert.Equal(0, player.transform.position.y, 3);
         var pot = Thing<PropInteractive>();
         Press(KeyCode.E);

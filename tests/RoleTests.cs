@@ -152,7 +152,9 @@ public class RoleTests : GameTest
         house.SendMessage("OnTriggerExit", body);
         Dog.Eat(100);
         Press(KeyCode.Q);
-        Assert.Equal("25%", Ui.houseDamageIndicatorText.text);
+        // The human steps into the poop left outside, which added no damage and gives none back.
+        d.poops.Last(p => p.activeSelf).SendMessage("OnTriggerEnter", human.GetComponent<CharacterController>());
+        Assert.True(d.poops.Count(p => p.activeSelf) == 1 && Ui.houseDamageIndicatorText.text == "25%");
         Press(KeyCode.C);
         Assert.True(!Dog.data.isStand && dog.GetComponent<PlayerBodyIK>().isHeadIK);
         Assert.True(dog.GetComponent<CharacterController>().height == 1 && dog.GetComponent<CapsuleCollider>().direction == 2);
@@ -241,6 +243,12 @@ public class RoleTests : GameTest
         Throw(human, ball);
         hips.SendMessage("OnCollisionEnter", hit);
         Assert.False(Dog.enabled);
+        // The human's copy is the other client's: this client's right click and T leave it holding and standing.
+        human.GetComponentInChildren<PlayerHandsController>().photonView.RPC("RPC_PickUpObjectEvent", RpcTarget.All, ball.photonView.ViewID, ball.type.ToString());
+        Input.SetMouseButton(1, true);
+        Press(KeyCode.T);
+        Input.SetMouseButton(1, false);
+        Assert.True(Human.enabled && Human.handsController.GetComponent<Animator>().GetState() == "Hand_PickUp");
     }
 
     [Fact]
@@ -265,6 +273,11 @@ public class RoleTests : GameTest
         Press(KeyCode.E);
         Assert.True(!blot.activeSelf && Ui.houseDamageIndicatorText.text == "0%");
         MissionsManager.Instance.AddHouseDamage(60);
+        // A blot outside the house added nothing, so cleaning it gives nothing back.
+        dog.GetComponent<PhotonView>().RPC("RPC_Spittle", RpcTarget.All, 1, 1, at, Quaternion.identity, 0.5f);
+        Dog.data.spittles[1].SendMessage("OnCollisionEnter", new Collision(wall, new ContactPoint(at, Vector3.back)));
+        Press(KeyCode.E);
+        Assert.True(!Dog.data.spittleBlots[1].activeSelf && Ui.houseDamageIndicatorText.text == "60%");
         MissionsManager.Instance.AddHouseDamage(60);
         Assert.True(Ui.houseDamageIndicatorText.text == "100%" && Ui.houseDamageIndicator.fillAmount == 1);
         MissionsManager.Instance.CleanHouseDamage(150);

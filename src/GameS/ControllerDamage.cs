@@ -14,10 +14,11 @@ namespace GameS
         }
 
         /// <summary>
-        /// Called from Q in Update; has no body so pressing Q changes nothing.
+        /// Called from Q in Update; damages the player by a hit's amount.
         /// </summary>
         public void Damage()
         {
+            stats.Damage(Random.Range(5, 15));
         }
 
         private void Update()

@@ -293,7 +293,7 @@ namespace GameS
             }
 
             ClearInteractiveObject newPoop = data.poops[poopID].gameObject.GetComponent<ClearInteractiveObject>();
-            newPoop.damage = 25;
+            newPoop.damage = InZone ? 25 : 0;
             newPoop.gameObject.SetActive(true);
 
             if (photonView.IsMine)

@@ -15,6 +15,8 @@ namespace GameS
             playerStartRot = player.transform.rotation;
 
             isGame = true;
+            // The game tells the local player by its role, offline as well.
+            GameNetworkManager.playerRole = player.GetComponent<PlayerController>().playerType;
             LevelManager.Instance.SpawnPlayers();
             // Offline InitUI shows the dog screen whatever type is passed.
             GameUIManager.Instance.InitUI(PlayerType.Dog);

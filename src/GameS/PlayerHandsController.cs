@@ -314,7 +314,7 @@ namespace GameS
             // Hand input runs only during an unpaused game.
             if (!GameManager.Instance.isPause)
             {
-                if (GameManager.Instance.isGame)
+                if (GameManager.Instance.isGame && data.playerController.isPlayer)
                 {
                     HandsController();
                 }

@@ -51,7 +51,7 @@ namespace GameS
 
         private void Update()
         {
-            if (Input.GetKeyDown(KeyCode.T))
+            if (playerController.isPlayer && Input.GetKeyDown(KeyCode.T))
             {
                 EnableRagdoll();
             }

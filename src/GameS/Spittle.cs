@@ -74,8 +74,8 @@ namespace GameS
             spittleBlot.GetComponent<AudioSource>().clip = spittleBlotClip;
             spittleBlot.GetComponent<AudioSource>().Play();
 
-            // Cleaning this blot later returns the same amount of damage.
-            spittleBlot.GetComponent<ClearInteractiveObject>().damage = damage;
+            // Cleaning this blot later returns the damage it added.
+            spittleBlot.GetComponent<ClearInteractiveObject>().damage = InZone ? damage : 0;
         }
     }
 }
