@@ -19,7 +19,8 @@ public static class Players
             player.tag = "Player";
             player.transform.position = position;
             player.AddComponent<PhotonView>();
-            player.AddComponent<Animator>();
+            // The animator controller's stand-up state gives control back when it exits.
+            player.AddComponent<Animator>().AddBehaviour("Stand", ScriptableObject.CreateInstance<RagdollStandUpAnimation>());
             player.AddComponent<AnimatorController>();
             player.AddComponent<CharacterController>().center = new Vector3(0, 1, 0);
             player.AddComponent<Rigidbody>().isKinematic = true;
@@ -77,6 +78,11 @@ public static class Players
             ik.hands = new Transform[0];
 
             var ragdoll = player.AddComponent<PlayerRagdoll>();
+            ragdoll.layerMask = 1;
+            // The body trigger that a flying prop enters, on the layer that rays ignore.
+            var body = Add<BoxCollider>("Body", player.transform);
+            (body.isTrigger, body.center, body.size, body.gameObject.layer) = (true, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f), 2);
+            body.gameObject.AddComponent<RagdollTrigger>();
             ragdoll.ragdollCamera = Add<RagdollCamera>("RagdollCamera", null);
             ragdoll.ragdollCamera.gameObject.SetActive(false);
             var bone = Add<RagdollComponent>("Hips", spine);
@@ -128,6 +134,9 @@ public static class Players
         dog.data.spittleBlotParent = Pool<ClearInteractiveObject>("SpittleBlots", player.transform, 2);
         dog.data.poopsParent = Pool<Poop>("Poops", player.transform, 2);
         foreach (Transform blot in dog.data.spittleBlotParent.transform) blot.gameObject.AddComponent<AudioSource>();
+        // The human aims at a mess to clean it.
+        foreach (Transform mess in dog.data.spittleBlotParent.transform.Cast<Transform>().Concat(dog.data.poopsParent.transform.Cast<Transform>()))
+            mess.gameObject.layer = InteractiveLayer;
         return dog;
     }
 
@@ -147,7 +156,9 @@ public static class Players
         body.size = new Vector3(1, 2, 1);
         var eyes = Add<AI_Eyes>("Eyes", go.transform);
         eyes.transform.localPosition = new Vector3(0, 1.6f, 0);
-        eyes.gameObject.AddComponent<BoxCollider>().isTrigger = true;
+        // The view: a trigger 8 m deep and 6 m wide ahead of the head, on the layer that rays ignore.
+        var view = eyes.gameObject.AddComponent<BoxCollider>();
+        (view.isTrigger, view.center, view.size, eyes.gameObject.layer) = (true, new Vector3(0, 0, 4), new Vector3(6, 4, 8), 2);
         ai.data.type = type;
         ai.data.grabRadius = 1.5f;
         ai.data.head = ai.data.headLookAtPoint = Obj("Head", go.transform).transform;

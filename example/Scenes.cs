@@ -228,6 +228,14 @@ public static class Scenes
         return house;
     }
 
+    // The ground under the house and the players, its top at y = 0.
+    static void Floor()
+    {
+        var floor = Add<BoxCollider>("Floor");
+        floor.size = new Vector3(60, 0.5f, 60);
+        floor.transform.position = new Vector3(0, -0.25f, 0);
+    }
+
     static AreaWayPoint WayPoint(string name, Transform parent, Vector3 position)
     {
         var point = Add<AreaWayPoint>(name, parent);
@@ -244,6 +252,7 @@ public static class Scenes
     {
         var level = Add<LevelManager>("LevelManager");
         level.data.houses = new[] { House(level.transform) };
+        Floor();
         GameObject player = Players.Make(role, new Vector3(0, 0, 20));
         player.SetActive(false);
         level.data.Players = new[] { player };
@@ -264,6 +273,7 @@ public static class Scenes
         gm.gameObject.AddComponent<PhotonView>();
         (gm.proofs, gm.helicopter) = (new[] { Obj("Proof", null, false) }, Obj("Helicopter", null, false));
         if (night) House(null).gameObject.SetActive(true);
+        Floor();
         foreach (PlayerType role in new[] { PlayerType.Human, PlayerType.Dog })
             Players.Make(role, new Vector3(0, 0, 3 * (int)role)).GetComponent<PhotonView>().IsMine = false;
     }

@@ -218,16 +218,33 @@ public class PlayerTests : GameTest
         Assert.True(ai.GetComponent<AudioSource>().isPlaying);
     }
 
-    [Fact]
-    public void AILosesThePlayerAfterSevenSecondsUnseen()
+    // The engine's trigger check: the eyes get OnTriggerStay while the player's pivot is inside their view box.
+    void Look()
     {
-        Night();
-        player.transform.position = new Vector3(0, 0, 40);
-        Transform eyes = ai.transform.Find("Eyes");
-        eyes.SendMessage("OnTriggerStay", player.GetComponent<CharacterController>());
-        Host.Build(() => Add<BoxCollider>("Wall").transform.position = new Vector3(0, 0.5f, 39));
-        eyes.SendMessage("OnTriggerStay", player.GetComponent<CharacterController>());
-        Host.Run(6.9f);
+        var view = ai.transform.Find("Eyes").GetComponent<BoxCollider>();
+        Vector3 p = Quaternion.Inverse(view.transform.rotation) * (player.transform.position - view.transform.position) - view.center;
+        if (Math.Abs(p.x) <= view.size.x / 2 && Math.Abs(p.y) <= view.size.y / 2 && Math.Abs(p.z) <= view.size.z / 2)
+            view.SendMessage("OnTriggerStay", player.GetComponent<CharacterController>());
+    }
+
+    [Fact]
+    public void AISeesThePlayerAheadFollowsItAndLosesItBehindAWall()
+    {
+        Night(PlayerType.Dog);
+        Host.Run(0.5f);
+        Vector3 walk = (ai.data.navAgent.destination - ai.transform.position).normalized;
+        player.transform.position = ai.transform.position - walk * 4;
+        Look();
+        Assert.False(ai.data.isFollow);
+        player.transform.position = ai.transform.position + walk * 4;
+        Look();
+        Assert.True(ai.data.isFollow);
+        Assert.Equal("followingLoopMusicClip", AudioManager.Instance.musicSource.clip.name);
+        // The player ducks behind a wall, then slips out of view.
+        Host.Build(() => Add<BoxCollider>("Wall").transform.position = ai.transform.position + walk * 3 + new Vector3(0, 0.5f, 0));
+        Look();
+        player.transform.position = ai.transform.position + walk * 30;
+        for (int frame = 0; frame < 345; frame++) { Look(); Host.Step(); }
         Assert.True(ai.data.isFollow);
         Host.Run(0.2f);
         Assert.False(ai.data.isFollow);
@@ -251,7 +268,7 @@ public class PlayerTests : GameTest
 
         var slope = Add<BoxCollider>("Slope");
         slope.size = new Vector3(4, 1, 4);
-        slope.transform.position = new Vector3(0, -0.8f, 27);
+        slope.transform.position = new Vector3(0, -0.2f, 27);
         slope.transform.rotation = Quaternion.Euler(20, 0, 0);
         player.transform.position = new Vector3(0, 1, 27);
         Host.Step();

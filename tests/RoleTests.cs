@@ -148,12 +148,12 @@ public class RoleTests : GameTest
         Press(KeyCode.Q);
         Assert.Contains("surprise_ach", SteamHost.Achievements);
         Assert.True(d.poopAudio.isPlaying && Dog.data.poopPower == 0 && Ui.houseDamageIndicatorText.text == "25%");
-        Assert.Single(d.poops, p => p.activeSelf);
+        GameObject inside = d.poops.Single(p => p.activeSelf);
         house.SendMessage("OnTriggerExit", body);
         Dog.Eat(100);
         Press(KeyCode.Q);
         // The human steps into the poop left outside, which added no damage and gives none back.
-        d.poops.Last(p => p.activeSelf).SendMessage("OnTriggerEnter", human.GetComponent<CharacterController>());
+        d.poops.Single(p => p.activeSelf && p != inside).SendMessage("OnTriggerEnter", human.GetComponent<CharacterController>());
         Assert.True(d.poops.Count(p => p.activeSelf) == 1 && Ui.houseDamageIndicatorText.text == "25%");
         Press(KeyCode.C);
         Assert.True(!Dog.data.isStand && dog.GetComponent<PlayerBodyIK>().isHeadIK);
@@ -195,17 +195,8 @@ public class RoleTests : GameTest
     public void PlayersDropAndStandUpAtRest()
     {
         PropInteractive knife = null;
-        Online(PlayerType.Dog, scene: () =>
-        {
-            knife = Prop(PropType.Knife_Prop, 6);
-            Obj("Body", dog.transform).AddComponent<RagdollTrigger>();
-            var floor = Add<BoxCollider>("Floor");
-            floor.size = new Vector3(20, 0.5f, 20);
-            floor.transform.position = new Vector3(0, -0.5f, 0);
-            Dog.GetComponent<PlayerRagdoll>().layerMask = 1;
-        });
+        Online(PlayerType.Dog, scene: () => knife = Prop(PropType.Knife_Prop, 6));
         Animator animator = dog.GetComponent<Animator>();
-        animator.AddBehaviour("Stand", ScriptableObject.CreateInstance<RagdollStandUpAnimation>());
         Dog.Eat(100);
         Press(KeyCode.Q);
         GameObject poop = Dog.data.poops.Single(p => p.activeSelf);
@@ -223,7 +214,7 @@ public class RoleTests : GameTest
         hips.localRotation = Quaternion.Euler(0, 0, 90);
         Host.Run(1.5f);
         Assert.True(animator.GetState() == "Stand" && animator.GetFloat("Spine") == 1);
-        Assert.Equal(new Vector3(1, -0.25f, 3), dog.transform.position);
+        Assert.Equal(new Vector3(1, 0, 3), dog.transform.position);
         Assert.True(Dog.playerCamera.activeSelf && !Dog.enabled);
         animator.Play("Idle");
         Assert.True(Dog.enabled && dog.GetComponent<CharacterController>().enabled);
@@ -255,12 +246,7 @@ public class RoleTests : GameTest
     public void SpittleDamagesTheHouseWithin0To100AndTheHumanCleansIt()
     {
         BoxCollider wall = null;
-        Online(PlayerType.Human, scene: () =>
-        {
-            wall = Add<BoxCollider>("Wall");
-            wall.transform.position = new Vector3(0, 1.6f, 6);
-            foreach (Transform blot in Dog.data.spittleBlotParent.transform) blot.gameObject.layer = Players.InteractiveLayer;
-        });
+        Online(PlayerType.Human, scene: () => (wall = Add<BoxCollider>("Wall")).transform.position = new Vector3(0, 1.6f, 6));
         var at = new Vector3(0, 1.6f, 2);
         dog.GetComponent<PhotonView>().RPC("RPC_Spittle", RpcTarget.All, 0, 0, at, Quaternion.identity, 0.5f);
         GameObject spittle = Dog.data.spittles[0], blot = Dog.data.spittleBlots[0];

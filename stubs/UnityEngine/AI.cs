@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine.AI): a NavMeshAgent that walks straight to its destination.
+// Stand-in for the Unity engine (UnityEngine.AI): a NavMeshAgent that walks straight to its destination, facing the way it walks.
 namespace UnityEngine.AI
 {
     public class NavMeshPath
@@ -35,6 +35,8 @@ namespace UnityEngine.AI
             {
                 if (isStopped) return;
                 Vector3 dir = to / dist;
+                // The agent faces the way it walks.
+                if (dir.x != 0 || dir.z != 0) transform.rotation = Quaternion.LookRotation(new Vector3(dir.x, 0, dir.z));
                 float step = speed * Time.deltaTime;
                 // Within one step the agent ends exactly on its destination.
                 transform.position = step >= dist ? target : transform.position + dir * step;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine (UnityEngine physics): colliders, raycasts against their boxes, a flat ground at y = 0 for CharacterController and Rigidbody.
+// Stand-in for the Unity engine (UnityEngine physics): colliders, raycasts against their boxes, a flat ground at y = 0 for CharacterController and Rigidbody (which rests on its collider).
 using System;
 
 namespace UnityEngine
@@ -80,7 +80,10 @@ namespace UnityEngine
             float dt = Time.fixedDeltaTime;
             velocity.y += Physics.Gravity * dt;
             Vector3 p = transform.position + velocity * dt;
-            if (p.y <= 0) { p.y = 0; velocity = Vector3.zero; }
+            // It comes to rest with the bottom of its collider on the ground.
+            float rest = 0;
+            if (GetComponent<Collider>() is Collider c) { c.LocalBox(out Vector3 center, out Vector3 size); rest = (size.y / 2 - center.y) * transform.lossyScale.y; }
+            if (p.y <= rest) { p.y = rest; velocity = Vector3.zero; }
             transform.position = p;
         }
     }
