@@ -8,7 +8,7 @@ using static Scenes;
 
 public static class Players
 {
-    public const int InteractiveLayer = 8;
+    public const int InteractiveLayer = 8, IgnoreRaycastLayer = 2;
 
     public static GameObject Make(PlayerType type, Vector3 position = default)
     {
@@ -81,7 +81,7 @@ public static class Players
             ragdoll.layerMask = 1;
             // The body trigger that a flying prop enters, on the layer that rays ignore.
             var body = Add<BoxCollider>("Body", player.transform);
-            (body.isTrigger, body.center, body.size, body.gameObject.layer) = (true, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f), 2);
+            (body.isTrigger, body.center, body.size, body.gameObject.layer) = (true, new Vector3(0, 1, 0), new Vector3(0.8f, 2, 0.8f), IgnoreRaycastLayer);
             body.gameObject.AddComponent<RagdollTrigger>();
             ragdoll.ragdollCamera = Add<RagdollCamera>("RagdollCamera", null);
             ragdoll.ragdollCamera.gameObject.SetActive(false);
@@ -158,7 +158,7 @@ public static class Players
         eyes.transform.localPosition = new Vector3(0, 1.6f, 0);
         // The view: a trigger 8 m deep and 6 m wide ahead of the head, on the layer that rays ignore.
         var view = eyes.gameObject.AddComponent<BoxCollider>();
-        (view.isTrigger, view.center, view.size, eyes.gameObject.layer) = (true, new Vector3(0, 0, 4), new Vector3(6, 4, 8), 2);
+        (view.isTrigger, view.center, view.size, eyes.gameObject.layer) = (true, new Vector3(0, 0, 4), new Vector3(6, 4, 8), IgnoreRaycastLayer);
         ai.data.type = type;
         ai.data.grabRadius = 1.5f;
         ai.data.head = ai.data.headLookAtPoint = Obj("Head", go.transform).transform;

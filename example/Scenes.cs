@@ -214,7 +214,7 @@ public static class Scenes
     {
         var house = Add<House>("House", parent);
         house.gameObject.SetActive(false);
-        house.gameObject.layer = 2;
+        house.gameObject.layer = Players.IgnoreRaycastLayer;
         var zone = house.gameObject.AddComponent<BoxCollider>();
         (zone.isTrigger, zone.center, zone.size) = (true, new Vector3(2, 1.5f, 0), new Vector3(12, 3, 12));
         house.data.areasManager = Add<AreasManager>("Areas", house.transform);

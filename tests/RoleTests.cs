@@ -57,13 +57,17 @@ public class RoleTests : GameTest
         return prop;
     }
 
-    // The thrower's hands pick the prop up and throw it, as their RPCs tell each client.
-    static void Throw(GameObject thrower, PropInteractive prop)
+    // The holder's hands pick the prop up, as their RPC tells each client.
+    static PhotonView PickUp(GameObject holder, PropInteractive prop)
     {
-        PhotonView hands = thrower.GetComponentInChildren<PlayerHandsController>().photonView;
+        PhotonView hands = holder.GetComponentInChildren<PlayerHandsController>().photonView;
         hands.RPC("RPC_PickUpObjectEvent", RpcTarget.All, prop.photonView.ViewID, prop.type.ToString());
-        hands.RPC("RPC_ThrowObject", RpcTarget.All, 1f, Vector3.zero, Vector3.forward);
+        return hands;
     }
+
+    // The thrower's hands pick the prop up and throw it.
+    static void Throw(GameObject thrower, PropInteractive prop) =>
+        PickUp(thrower, prop).RPC("RPC_ThrowObject", RpcTarget.All, 1f, Vector3.zero, Vector3.forward);
 
     [Fact]
     public void HumanShootsWhileBulletsLastDropsTheEmptyGunAndKicks()
@@ -235,7 +239,7 @@ public class RoleTests : GameTest
         hips.SendMessage("OnCollisionEnter", hit);
         Assert.False(Dog.enabled);
         // The human's copy is the other client's: this client's right click and T leave it holding and standing.
-        human.GetComponentInChildren<PlayerHandsController>().photonView.RPC("RPC_PickUpObjectEvent", RpcTarget.All, ball.photonView.ViewID, ball.type.ToString());
+        PickUp(human, ball);
         Input.SetMouseButton(1, true);
         Press(KeyCode.T);
         Input.SetMouseButton(1, false);
