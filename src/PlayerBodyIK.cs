@@ -57,7 +57,7 @@ public class PlayerBodyIK : MonoBehaviourPun, IPunObservable
                  targetPosition = playerCamera.transform.position + playerCamera.transform.forward;
             }
             
-            targetPositionLerp = Vector3.Lerp(targetPosition, targetPosition, 0.5f);
+            targetPositionLerp = Vector3.Lerp(targetPositionLerp, targetPosition, 0.5f);
         }
     }
 

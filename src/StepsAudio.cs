@@ -48,7 +48,7 @@ public class StepsAudio : MonoBehaviourPun
 
     private void CheckSurface()
     {
-        if (Physics.Raycast(transform.position, Vector3.down * 2, out var hit))
+        if (Physics.Raycast(transform.position, Vector3.down, out var hit, 2))
         {
             if (hit.transform.tag == "Surface/Grass")
             {

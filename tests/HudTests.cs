@@ -389,19 +389,23 @@ public class HudTests : GameTest
         }
         Host.Build(() => { own = Body("Own", true); other = Body("Other", false); });
         other.transform.position = new Vector3(5, 0, 0);
-        Host.Step();
+        Host.Run(0.5f); // the aim eases toward the target over a few frames
         Vector3 target = new Vector3(0, 2, 1);
         Assert.True(Vector3.Dot(own.chest.forward, (target - own.chest.position).normalized) > 0.999f);
 
         var sent = new PhotonStream(true);
         own.OnPhotonSerializeView(sent, default);
         other.OnPhotonSerializeView(new PhotonStream(false, sent.ToArray()), default);
-        Host.Step();
+        Host.Run(0.5f);
         Assert.True(Vector3.Dot(other.chest.forward, (target - other.chest.position).normalized) > 0.999f);
 
         StreamingObject ragdoll = null;
         Host.Build(() => ragdoll = Scenes.Add<StreamingObject>("Ragdoll"));
-        ragdoll.OnPhotonSerializeView(new PhotonStream(false, new Vector3(1, 2, 3)), default);
+        ragdoll.transform.position = new Vector3(1, 2, 3);
+        var moved = new PhotonStream(true);
+        ragdoll.OnPhotonSerializeView(moved, default); // the owner writes its position
+        ragdoll.transform.position = Vector3.zero;
+        ragdoll.OnPhotonSerializeView(new PhotonStream(false, moved.ToArray()), default);
         Host.Step();
         Assert.Equal(new Vector3(1, 2, 3), ragdoll.transform.position);
     }

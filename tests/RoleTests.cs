@@ -315,7 +315,7 @@ public class RoleTests : GameTest
         Host.Run(60);
         Assert.Equal("6:59", Ui.findProofsTimerText.text);
         Host.Run(419.5f);
-        Assert.Equal("0:0", Ui.findProofsTimerText.text);
+        Assert.Equal("0:00", Ui.findProofsTimerText.text);
         Host.Run(1);
         Assert.True(Current == MissionNames.Escape_RIV && Ui.escapeTimerText.text == "1:59");
         Host.Run(59);

@@ -223,13 +223,13 @@ namespace GameS
 
         public void OnFindProofsTimer_Update()
         {
-            // Seconds are truncated without padding, so 7 min 5.9 s shows as "7:5".
-            data.findProofsTimerText.text = FindProofs_RIV_Mission.timerMin + ":" + (int)FindProofs_RIV_Mission.timerSec;
+            // Seconds are truncated and padded to two digits, so 7 min 5.9 s shows as "7:05".
+            data.findProofsTimerText.text = FindProofs_RIV_Mission.timerMin + ":" + ((int)FindProofs_RIV_Mission.timerSec).ToString("00");
         }
 
         public void OnEscapeTimer_Update()
         {
-            data.escapeTimerText.text = Escape_RIV_Mission.timerMin + ":" + (int)Escape_RIV_Mission.timerSec;
+            data.escapeTimerText.text = Escape_RIV_Mission.timerMin + ":" + ((int)Escape_RIV_Mission.timerSec).ToString("00");
         }
 
 

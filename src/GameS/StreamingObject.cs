@@ -22,11 +22,14 @@ namespace GameS
             }
         }
         /// <summary>
-        /// Reads one Vector3 per message, so the sender must write exactly one position first.
+        /// The owner writes its position and the other copy reads it, one Vector3 per message.
         /// </summary>
         public void OnPhotonSerializeView(PhotonStream stream, PhotonMessageInfo info)
         {
-            transform.position = (Vector3)stream.ReceiveNext();
+            if (stream.IsWriting)
+                stream.SendNext(transform.position);
+            else
+                transform.position = (Vector3)stream.ReceiveNext();
         }
     }
 }
