@@ -192,6 +192,9 @@ public class RoleTests : GameTest
         view.RPC("RPC_Poop", RpcTarget.All, 2);
         view.RPC("RPC_Spittle", RpcTarget.All, 2, 0, Vector3.zero, Quaternion.identity, 1f);
         view.RPC("RPC_Spittle", RpcTarget.All, 0, -1, Vector3.zero, Quaternion.identity, 1f);
+        GameS.Scene.IsPhoton = false; // the single game's path
+        Hold(0.3f);
+        Press(KeyCode.Q);
         Assert.Equal(100, Dog.data.poopPower);
     }
 
@@ -212,13 +215,19 @@ public class RoleTests : GameTest
         dog.transform.Find("Body").SendMessage("OnTriggerEnter", knife.GetComponent<Collider>());
         Assert.False(Dog.enabled || dog.GetComponent<CharacterController>().enabled || Dog.playerCamera.activeSelf);
         Assert.True(dog.GetComponent<PlayerStats>().health < 100 && Dog.playerRagdoll.ragdollCamera.gameObject.activeSelf);
-        // The body tumbles aside, comes to rest and stands up on the floor under it.
+        // The body tumbles aside onto a tray, comes to rest and stands up on the floor under it, the mask's one layer.
+        Host.Build(() => { var tray = Add<BoxCollider>("Tray"); (tray.size, tray.gameObject.layer, tray.transform.position) = (new Vector3(2, 0.1f, 2), Players.InteractiveLayer, new Vector3(1, 0.05f, 3)); });
         Transform hips = dog.GetComponentInChildren<RagdollComponent>().transform;
         hips.position = new Vector3(1, 0.5f, 3);
         hips.localRotation = Quaternion.Euler(0, 0, 90);
         Host.Run(1.5f);
         Assert.True(animator.GetState() == "Stand" && animator.GetFloat("Spine") == 1);
         Assert.Equal(new Vector3(1, 0, 3), dog.transform.position);
+        // The human's copy stands up when the human's client says so.
+        Assert.NotEqual("Stand", human.GetComponent<Animator>().GetState());
+        PhotonHost.RemoteRPC(human.GetComponent<PhotonView>(), "RPC_DisableRagdoll");
+        Host.Step();
+        Assert.Equal("Stand", human.GetComponent<Animator>().GetState());
         Assert.True(Dog.playerCamera.activeSelf && !Dog.enabled);
         animator.Play("Idle");
         Assert.True(Dog.enabled && dog.GetComponent<CharacterController>().enabled);
@@ -477,7 +486,7 @@ public class RoleTests : GameTest
         Night(true);
         MissionsManager.Instance.AcceptMission("No_such_mission");
         MissionsManager.Instance.AcceptMission("find_a_book_sin");
-        Component[] used = { strange, book, dig, safe, combination, safeKey, keyInfo, wrench, rustedLock };
+        Component[] used = { strange, book, dig, safe, combination, safeKey, keyInfo, wrench, rustedLock, basement };
         foreach (Component o in used) Use(o);
         room.SendMessage("OnTriggerEnter", player.GetComponent<CharacterController>());
         means.SendMessage("OnMouseEnter");

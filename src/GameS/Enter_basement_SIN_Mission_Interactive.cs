@@ -3,13 +3,16 @@ using UnityEngine;
 namespace GameS
 {
     /// <summary>
-    /// Completes the basement step with no mission check, whenever it is used.
+    /// Completes the basement step only while that step is current.
     /// </summary>
     public class Enter_basement_SIN_Mission_Interactive : InteractiveObject
     {
         public override void OnInteractive(GameObject actor)
         {
-            Enter_basement_SIN_Mission.CompleteMission();
+            if (MissionsManager.Instance.currentMission == MissionNames.Enter_basement_SIN)
+            {
+                Enter_basement_SIN_Mission.CompleteMission();
+            }
         }
     }
 }

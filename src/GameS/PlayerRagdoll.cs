@@ -133,7 +133,7 @@ namespace GameS
         {
             // The player is moved to the floor under the center point so standing up starts where
             // the body landed.
-            if (Physics.Raycast(centerPoint.position, Vector3.down, out RaycastHit hit, layerMask))
+            if (Physics.Raycast(centerPoint.position, Vector3.down, out RaycastHit hit, float.PositiveInfinity, layerMask))
             {
                 transform.position = hit.point;
             }
@@ -202,7 +202,12 @@ namespace GameS
             }
 
             yield return new WaitForSeconds(1);
-            DisableRagdoll();
+
+            // Only the player's own client sends the stand-up, so every copy gets it once.
+            if (playerController.isPlayer)
+            {
+                DisableRagdoll();
+            }
         }
     }
 }
