@@ -218,13 +218,16 @@ public class PlayerTests : GameTest
         Assert.True(ai.GetComponent<AudioSource>().isPlaying);
     }
 
-    // The engine's trigger check: the eyes get OnTriggerStay while the player's pivot is inside their view box.
+    // The engine's trigger check: the eyes get OnTriggerStay while the player's pivot is inside their view box, OnTriggerExit when it leaves.
+    bool inView;
     void Look()
     {
         var view = ai.transform.Find("Eyes").GetComponent<BoxCollider>();
         Vector3 p = Quaternion.Inverse(view.transform.rotation) * (player.transform.position - view.transform.position) - view.center;
-        if (Math.Abs(p.x) <= view.size.x / 2 && Math.Abs(p.y) <= view.size.y / 2 && Math.Abs(p.z) <= view.size.z / 2)
-            view.SendMessage("OnTriggerStay", player.GetComponent<CharacterController>());
+        bool inside = Math.Abs(p.x) <= view.size.x / 2 && Math.Abs(p.y) <= view.size.y / 2 && Math.Abs(p.z) <= view.size.z / 2;
+        if (inside || inView)
+            view.SendMessage(inside ? "OnTriggerStay" : "OnTriggerExit", player.GetComponent<CharacterController>());
+        inView = inside;
     }
 
     [Fact]
@@ -250,6 +253,21 @@ public class PlayerTests : GameTest
         Assert.False(ai.data.isFollow);
         Assert.Equal("gameMusicClip", AudioManager.Instance.musicSource.clip.name);
         Assert.Equal(ai.data.currentWayPoints[ai.data.stateID].position, ai.data.navAgent.destination);
+
+        // Seen while sitting out a waypoint, the player walks out of view in the open: the chase outlasts the sitting and ends 7 s on, the waypoint still to do.
+        RunUntil(() => ai.GetComponent<Animator>().GetBool("isSitting"), 20);
+        int left = ai.data.currentWayPoints.Count;
+        Host.Run(Level.GetAreaDelay(ai.data.currentWayPoints[ai.data.stateID].ID, AI_ObjectType.Human) - 0.5f);
+        player.transform.position = ai.transform.position + ai.transform.forward * 4;
+        Look();
+        Assert.True(ai.data.isFollow);
+        player.transform.position += ai.transform.forward * 30;
+        Look();
+        Host.Run(6.9f);
+        Assert.True(ai.data.isFollow);
+        Host.Run(0.2f);
+        Assert.False(ai.data.isFollow);
+        Assert.Equal(left, ai.data.currentWayPoints.Count);
     }
 
     [Fact]

@@ -39,6 +39,12 @@ namespace GameS
             }
         }
 
+        private void OnTriggerExit(Collider collider)
+        {
+            if (collider.gameObject.tag == "Player")
+                data.isTarget = false;
+        }
+
         /// <summary>
         /// Returns true only when the ray's first hit is _object itself; false when something is in
         /// front or nothing is hit.

@@ -59,7 +59,9 @@ namespace GameS
 
             if (data.isInteractive)
             {
+                StopAllCoroutines();
                 data.currentWayPoints[data.stateID].interactive.OnInteractiveComplete(gameObject, target);
+                data.isInteractive = false;
                 return;
             }
 

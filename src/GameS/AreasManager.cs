@@ -54,7 +54,8 @@ namespace GameS
                 case AI_ObjectType.Dog:
                     for (int i = 0; i < data.areas.Length; i++)
                     {
-                        wayPoints.Add(data.areas[i].data.dogWayPoint); 
+                        if (data.areas[i].data.dogWayPoint.isActive) 
+                            wayPoints.Add(data.areas[i].data.dogWayPoint); 
                     }
                     break;
             }

@@ -139,7 +139,7 @@ namespace GameS
                 timeInAir += Time.deltaTime;
 
                 yield return null;
-            } while (!data.charController.isGrounded && data.charController.collisionFlags != CollisionFlags.Above);
+            } while (!data.charController.isGrounded && (data.charController.collisionFlags & CollisionFlags.Above) == 0);
 
             // Clears the jump flag too, so a kick also ends any jump lock.
             data.isJumping = false;
@@ -160,7 +160,7 @@ namespace GameS
                 timeInAir += Time.deltaTime;
 
                 yield return null;
-            } while (!data.charController.isGrounded && data.charController.collisionFlags != CollisionFlags.Above);
+            } while (!data.charController.isGrounded && (data.charController.collisionFlags & CollisionFlags.Above) == 0);
 
             // Limit goes back to 45 degrees after landing, whatever it was before.
             data.charController.slopeLimit = 45f;
