@@ -15,7 +15,7 @@ public class FileLoader
     public static void SaveFile(string filename, object data)
     {
          BinaryFormatter   formatter = new BinaryFormatter();
-         FileStream        file      = File.Open(Application.dataPath + "/" + filename + ".data", FileMode.OpenOrCreate);
+         using FileStream  file      = File.Open(Application.dataPath + "/" + filename + ".data", FileMode.Create);
          formatter.Serialize(file, data);
          file.Close();
     }
@@ -23,7 +23,7 @@ public class FileLoader
     public static object LoadFile(string filename)
     {
         BinaryFormatter   formatter = new BinaryFormatter();
-        FileStream        file      = File.Open(Application.dataPath + "/" + filename + ".data", FileMode.OpenOrCreate);
+        using FileStream  file      = File.Open(Application.dataPath + "/" + filename + ".data", FileMode.OpenOrCreate);
         object            data      = formatter.Deserialize(file);
         file.Close();
         

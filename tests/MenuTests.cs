@@ -60,6 +60,17 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void WithoutSteamTheMenuStillConnectsAndPlaysSolo()
+    {
+        SteamHost.Initialized = false;
+        Load("MainMenuScene");
+        Assert.Equal(ClientState.JoinedLobby, PhotonNetwork.NetworkClientState);
+        Click.OnClick_PlaySolo();
+        Host.Run(0.1f);
+        Assert.Equal("MissionMenuScene", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void RegionChangeReconnectsInTheChosenRegion()
     {
         Load("MainMenuScene");
@@ -226,26 +237,34 @@ public class MenuTests : GameTest
     {
         InOwnRoom();
         Room room = PhotonNetwork.CurrentRoom;
+        // Each role shows once the server has applied it, with the next frame.
         Click.OnClick_SetPlayerRole_Dog();
+        Host.Step();
         Assert.Equal(("Player", "1/1"), (Props["Dog"], Menu.dogRoleText.text));
         Click.OnClick_SetPlayerRole_Human();
+        Host.Step();
         Assert.Equal(("Null", "0/1"), (Props["Human"], Menu.humanRoleText.text));
         Click.OnClick_SetPlayerRole_Dog();
+        Host.Step();
         Assert.Equal(("Null", "0/1"), (Props["Dog"], Menu.dogRoleText.text));
         Click.OnClick_SetPlayerRole_Human();
+        Host.Step();
         Assert.Equal(("Player", "1/1"), (Props["Human"], Menu.humanRoleText.text));
 
         Menu.mapDropdown.value = 1;
+        Host.Step();
         Assert.Equal(("VacationGameScene MP", 1), (Props["Map"], Props["MapID"]));
 
         FriendEnters();
         Assert.Equal("Friend", SlotName(Menu.roomPlayers[1]).text);
         Assert.EndsWith(FriendSteamID, Menu.roomPlayers[1].transform.GetChild(1).GetComponent<Image>().sprite.name);
         Assert.False(room.IsOpen || room.IsVisible);
+        room.SetCustomProperties(new Hashtable { { "Dog", "Friend" } });
         PhotonHost.RemoveRemotePlayer("Friend");
         Host.Run(0.1f);
         Assert.False(Menu.roomPlayers[1].activeSelf);
         Assert.True(room.IsOpen && room.IsVisible);
+        Assert.Equal(("Null", "0/1", "Player"), (Props["Dog"], Menu.dogRoleText.text, Props["Human"]));
 
         Click.OnClick_Invite();
         Assert.Equal(room.Name, SteamHost.InviteDialogs.Single().ToString());
@@ -262,7 +281,9 @@ public class MenuTests : GameTest
         InOwnRoom();
         FriendEnters();
         PhotonNetwork.CurrentRoom.SetCustomProperties(new Hashtable { { "Dog", "Friend" } });
+        Host.Step();
         Click.OnClick_SetPlayerRole_Dog();
+        Host.Step();
         Assert.Equal(("Friend", "1/1"), (Props["Dog"], Menu.dogRoleText.text));
     }
 
@@ -273,6 +294,7 @@ public class MenuTests : GameTest
         FriendEnters();
         Click.OnClick_SetPlayerRole_Dog();
         PhotonNetwork.CurrentRoom.SetCustomProperties(new Hashtable { { "Human", "Friend" } });
+        Host.Step();
         Click.OnClick_StartGame();
         Host.Run(0.1f);
         Assert.Equal(new[] { "MainMenuScene", "LoadingScene", "Game_UI", "NightGameScene MP" }, SceneManager.loaded);
@@ -288,6 +310,7 @@ public class MenuTests : GameTest
     {
         InOwnRoom();
         Click.OnClick_SetPlayerRole_Dog();
+        Host.Step();
         Click.OnClick_StartGame();
         Host.Run(0.1f);
         Click.OnClick_LeaveRoom();
@@ -297,6 +320,7 @@ public class MenuTests : GameTest
         JoinTyped(Lobby);
         FriendEnters();
         Click.OnClick_SetPlayerRole_Dog();
+        Host.Step();
         Assert.Equal("Player", Props["Dog"]);
         Click.OnClick_StartGame();
         Host.Run(0.1f);
@@ -340,6 +364,11 @@ public class MenuTests : GameTest
         Assert.Equal(new[] { -60f, 0f, -20f }, new[] { "Master", "Music", "Effects" }.Select(n => s.mixer.GetFloat(n, out float db) ? db : 1));
         Assert.Equal((20f, true), (GameSettingsManager.mouseSensitivity, GameSettingsManager.isMotionBlur));
         Assert.Equal(20f, ((Settings)FileLoader.LoadFile("settings")).mouseSensitivity);
+        // Saved values that the new controls already show: motion blur off, muted, sensitivity 0.
+        FileLoader.SaveFile("settings", new Settings());
+        Load("MainMenuScene");
+        s = Object.FindObjectOfType<GameSettingsManager>();
+        Assert.Equal((0f, false, -80f), (GameSettingsManager.mouseSensitivity, GameSettingsManager.isMotionBlur, s.mixer.GetFloat("Master", out float db) ? db : 1));
     }
 
     [Fact]

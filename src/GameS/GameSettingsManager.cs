@@ -173,6 +173,7 @@ namespace GameS
             if (FileLoader.IsFileExits("settings") != true)
             {
                 FirstStart();
+                isLoaded = true;
                 return;
             }
 
@@ -189,13 +190,17 @@ namespace GameS
             qualityDropdown.value = settings.quality;
 
             // Setting values here can fire the controls' change callbacks, which apply and save
-            // again.
-            motionBlurToogle.isOn = settings.motionBlur;
+            // again; a control that already shows the saved value fires nothing, so motion blur,
+            // mouse sensitivity and the volumes are applied here too.
+            isMotionBlur = motionBlurToogle.isOn = settings.motionBlur;
 
             masterSlider.value = settings.master;
             musicSlider.value = settings.music;
             effectsSlider.value = settings.effects;
-            mouseSensSlider.value = settings.mouseSensitivity;
+            mouseSensitivity = mouseSensSlider.value = settings.mouseSensitivity;
+            SetMasterVolume();
+            SetMusicVolume();
+            SetEffectsVolume();
 
             isLoaded = true;
         }

@@ -31,8 +31,9 @@ namespace GameS
         void Start()
         {
             AudioManager.Instance.PlayMusic(AudioManager.Instance.audioList.mainMenuMusicClip);
-            // The achievement is set every time the main menu starts.
-            SteamUserStats.SetAchievement("welcome_ach");
+            // The achievement is set every time the main menu starts, when Steam is up.
+            if (SteamManager.Initialized)
+                SteamUserStats.SetAchievement("welcome_ach");
 
             ConnectToServers();
             SteamCallbacksInit();
@@ -143,8 +144,8 @@ namespace GameS
 
         public void RegionDropdown_Update()
         {
-            // The dropdown is disabled while its value is set in code, so the change does not fire
-            // OnRegion_Change and reconnect.
+            // The dropdown is disabled while its value is set in code, so OnRegion_Change ignores
+            // the change and does not reconnect.
             data.regionDropdown.enabled = false;
             switch(PhotonNetwork.CloudRegion)
             {
@@ -210,6 +211,11 @@ namespace GameS
 
         public void OnRegion_Change()
         {
+            // A value that RegionDropdown_Update sets while the dropdown is disabled is not the
+            // player's choice.
+            if (!data.regionDropdown.enabled)
+                return;
+
             // The indices match RegionDropdown_Update: 0 = ru, 1 = eu, 2 = us.
             switch(data.regionDropdown.value)
             {
@@ -254,7 +260,8 @@ namespace GameS
         public void OnClick_PlaySolo()
         {
             MainMenuNetworkManager.Instance.LeaveRoom();
-            SteamUserStats.SetAchievement("work_ach");
+            if (SteamManager.Initialized)
+                SteamUserStats.SetAchievement("work_ach");
             // Solo play leaves any room and disconnects from Photon before loading the mission
             // menu.
             Scene.LoadScene("MissionMenuScene", false);

@@ -170,10 +170,22 @@ namespace GameS
 
             if (PhotonNetwork.IsMasterClient)
             {
-                // It reopens when a player leaves so a new partner can join.
+                // It reopens when a player leaves so a new partner can join, and the role the
+                // departed player held is freed for them.
                 PhotonNetwork.CurrentRoom.IsOpen = true;
                 PhotonNetwork.CurrentRoom.IsVisible = true;
+                foreach (string role in new[] { "Dog", "Human" })
+                    if (PhotonNetwork.CurrentRoom.CustomProperties[role].ToString() == otherPlayer.NickName)
+                        PhotonNetwork.CurrentRoom.SetCustomProperties(new Hashtable { { role, "Null" } });
             }
+        }
+
+        /// <summary>
+        /// Room properties apply when the server answers; each client then shows the roles.
+        /// </summary>
+        public override void OnRoomPropertiesUpdate(Hashtable propertiesThatChanged)
+        {
+            MainMenuManager.Instance.UpdateRoomRoles(PhotonNetwork.CurrentRoom.CustomProperties["Dog"].ToString(), PhotonNetwork.CurrentRoom.CustomProperties["Human"].ToString());
         }
 
         public void SetPlayerRole_Dog()
@@ -190,15 +202,13 @@ namespace GameS
             else if(PhotonNetwork.CurrentRoom.CustomProperties["Dog"].ToString() == "Null" &&
                     !IsPlayerHasRole()) 
             { 
+                // Claimed only if the role is still free on the server.
                 PhotonNetwork.CurrentRoom.SetCustomProperties(
                     new Hashtable
                     {
                         { "Dog", PhotonNetwork.NickName }
-                    });
+                    }, new Hashtable { { "Dog", "Null" } });
             }
-            // Broadcasts the roles still stored in the properties; SetCustomProperties may not
-            // have applied yet.
-            UpdateRoomeRoles();
         }
 
         public void SetPlayerRole_Human()
@@ -218,9 +228,8 @@ namespace GameS
                     new Hashtable
                     {
                         { "Human", PhotonNetwork.NickName }
-                    });
+                    }, new Hashtable { { "Human", "Null" } });
             }
-            UpdateRoomeRoles();
         }
 
         /// <summary>
@@ -317,6 +326,8 @@ namespace GameS
                                                    { "MultiplayerGameMode", MultiplayerGameMode.PlayerVsPlayer.ToString()},
                                                    { "Dog", "Null"},
                                                    { "Human", "Null"},
+                                                   // Read on joining, before SetMap's change applies.
+                                                   { "MapID", 0},
                                                { "LobbyName", PhotonNetwork.NickName},
                                                { "MasterCSteamID", SteamUser.GetSteamID().ToString()},
                                                { "LobbyID", param.m_ulSteamIDLobby.ToString()}

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using ExitGames.Client.Photon;
 using Photon.Realtime;
 using UnityEngine;
 
@@ -106,5 +107,6 @@ namespace Photon.Pun
         public virtual void OnLeftRoom() { }
         public virtual void OnPlayerEnteredRoom(Player newPlayer) { }
         public virtual void OnPlayerLeftRoom(Player otherPlayer) { }
+        public virtual void OnRoomPropertiesUpdate(Hashtable propertiesThatChanged) { }
     }
 }

@@ -1,6 +1,8 @@
 // Stand-in for Photon PUN (Photon.Realtime): one process, one client, the server answering in-process.
 using System.Collections.Generic;
+using System.Linq;
 using ExitGames.Client.Photon;
+using Photon.Pun;
 
 namespace Photon.Realtime
 {
@@ -66,9 +68,16 @@ namespace Photon.Realtime
 
         internal void Add(Player player) => players.Add(player);
 
-        public bool SetCustomProperties(Hashtable propertiesToSet)
+        // The server applies the change, unless an expected value no longer holds, and tells every client, this one
+        // included, with the next frame; only then does CustomProperties hold it.
+        public bool SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedProperties = null)
         {
-            CustomProperties.Merge(propertiesToSet);
+            PhotonNetwork.Later(() =>
+            {
+                if (PhotonNetwork.CurrentRoom != this || expectedProperties != null && expectedProperties.Any(kv => !Equals(CustomProperties[kv.Key], kv.Value))) return;
+                CustomProperties.Merge(propertiesToSet);
+                PhotonNetwork.Call(c => c.OnRoomPropertiesUpdate(propertiesToSet));
+            });
             return true;
         }
     }

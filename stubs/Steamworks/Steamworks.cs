@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class SteamManager : MonoBehaviour
 {
-    public static bool Initialized => true;
+    public static bool Initialized => Steamworks.SteamHost.Initialized;
     public static Sprite GetSmallAvatar(Steamworks.CSteamID id) => new Sprite("avatar " + id);
 }
 
@@ -35,6 +35,7 @@ namespace Steamworks
 
     public static class SteamHost
     {
+        public static bool Initialized = true;
         public static string PersonaName = "Player";
         public static readonly HashSet<string> Achievements = new HashSet<string>();
         public static readonly List<CSteamID> InviteDialogs = new List<CSteamID>();
@@ -45,6 +46,7 @@ namespace Steamworks
         {
             Host.Resetting += () =>
             {
+                Initialized = true;
                 PersonaName = "Player";
                 Achievements.Clear();
                 InviteDialogs.Clear();
@@ -88,6 +90,12 @@ namespace Steamworks
 
     public static class SteamUserStats
     {
-        public static bool SetAchievement(string name) { SteamHost.Achievements.Add(name); return true; }
+        // Throws without Steam, as Steamworks.NET does.
+        public static bool SetAchievement(string name)
+        {
+            if (!SteamHost.Initialized) throw new InvalidOperationException("Steamworks is not initialized.");
+            SteamHost.Achievements.Add(name);
+            return true;
+        }
     }
 }
