@@ -206,7 +206,7 @@ namespace GameS
         private Spittle SpittleInit(int spittleID, int spittleBlotID)
         {
             Spittle newSpittle = data.spittles[spittleID].GetComponent<Spittle>();
-            GameObject newSpittleBlot = data.spittleBlots[spittleBlotID].gameObject;
+            GameObject newSpittleBlot = data.spittleBlots[spittleBlotID];
             // Unparenting keeps the spittle and its blot from moving with the dog once launched.
             newSpittle.transform.parent = null;
             newSpittleBlot.transform.parent = null;
@@ -292,7 +292,7 @@ namespace GameS
                 MissionsManager.Instance.AddHouseDamage(25);
             }
 
-            ClearInteractiveObject newPoop = data.poops[poopID].gameObject.GetComponent<ClearInteractiveObject>();
+            ClearInteractiveObject newPoop = data.poops[poopID].GetComponent<ClearInteractiveObject>();
             newPoop.damage = InZone ? 25 : 0;
             newPoop.gameObject.SetActive(true);
 

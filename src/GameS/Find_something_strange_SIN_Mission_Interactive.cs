@@ -9,7 +9,7 @@ namespace GameS
     {
         public InteractiveObject nextMissionInteractiveObject;
 
-        public override void OnInteractive(UnityEngine.GameObject actor)
+        public override void OnInteractive(GameObject actor)
         {
             if (MissionsManager.Instance.currentMission == MissionNames.Find_something_strange_SIN)
             {

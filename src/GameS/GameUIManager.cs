@@ -212,7 +212,7 @@ namespace GameS
         {
             // houseDamage is treated as a percentage, 0–100; e.g. 42 gives a fill of 0.42 and the
             // label "42%".
-            data.houseDamageIndicator.fillAmount = (float)Meeting_RIV_Mission.houseDamage / 100;
+            data.houseDamageIndicator.fillAmount = Meeting_RIV_Mission.houseDamage / 100;
             data.houseDamageIndicatorText.text = Meeting_RIV_Mission.houseDamage + "%";
         }
 

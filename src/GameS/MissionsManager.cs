@@ -36,7 +36,7 @@ namespace GameS
             // GetNames is called again on every pass; the result does not change between passes.
             for (int i = 0; i < System.Enum.GetNames(typeof(MissionNames)).Length; ++i)
             {
-                if (System.Enum.GetNames(typeof(MissionNames))[i].ToString() == missionName)
+                if (System.Enum.GetNames(typeof(MissionNames))[i] == missionName)
                 {
                     AcceptMission((MissionNames)System.Enum.Parse(typeof(MissionNames), missionName, true));
                 }

@@ -89,10 +89,10 @@ namespace GameS
             // The view id must exist on every client, or this lookup fails.
             GameObject sceneObject = PhotonNetwork.GetPhotonView(sceneObjectViewID).gameObject;
 
-            sceneObject.gameObject.transform.parent = null;
+            sceneObject.transform.parent = null;
             // Records which role last held the prop.
-            sceneObject.gameObject.GetComponent<PropInteractive>().lastOwner = data.playerController.playerType;
-            data.TakenItem = sceneObject.gameObject;
+            sceneObject.GetComponent<PropInteractive>().lastOwner = data.playerController.playerType;
+            data.TakenItem = sceneObject;
             PropType takenItemType = (PropType)System.Enum.Parse(typeof(PropType), type, true);
             data.takenItemType = takenItemType;
 
