@@ -81,9 +81,7 @@ public class PlayerBodyIK : MonoBehaviourPun, IPunObservable
             if (isHeadIK)
             {
                 head.LookAt(targetPositionLerp);
-                
-                Quaternion newRot   = head.rotation * Quaternion.Euler(headOffset);
-                head.rotation       = newRot;
+                head.rotation = head.rotation * Quaternion.Euler(headOffset);
             }
             
             if (humanPlayerController != null &&  humanPlayerController.handsController != null && humanPlayerController.handsController.isGun)

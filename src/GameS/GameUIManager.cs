@@ -117,11 +117,9 @@ namespace GameS
                 }
 
                 string RIVEnding = string.Empty;
-                UnityEngine.SceneManagement.Scene currentScene = SceneManager.GetActiveScene();
-
                 // The suffix comes from the active scene name; any other scene leaves it empty, so
                 // the key will not carry a map suffix.
-                switch (currentScene.name)
+                switch (SceneManager.GetActiveScene().name)
                 {
                     case "NightGameScene MP":
                         RIVEnding = "_RIV";

@@ -241,7 +241,6 @@ namespace GameS
             if (PhotonNetwork.IsMasterClient)
             {
                 string scene;
-                int id = mapID;
                 switch (mapName)
                 {
                     case "Home":
@@ -262,7 +261,7 @@ namespace GameS
                         { "MapID", mapID },
                     });
 
-                UpdateMap(id);
+                UpdateMap(mapID);
             }
         }
 

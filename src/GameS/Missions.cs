@@ -74,10 +74,9 @@ namespace GameS
 
             MissionsManager.Instance.currentMission = MissionNames.FindProofs_RIV;
 
-            GameNetworkManager _gm = GameManager.Instance as GameNetworkManager;
             // Proof objects are enabled before the timer is set up; assumes the network game
             // manager is running.
-            _gm.EnableProof();
+            (GameManager.Instance as GameNetworkManager).EnableProof();
 
             Mission.AcceptMission();
             MissionsManager.Instance.OnTracking += FindProofsTimer;
@@ -147,8 +146,7 @@ namespace GameS
                 // stops repeat calls on later rollovers.
                 if(timerMin < 1 && isHelicopter == false)
                 {
-                    GameNetworkManager _gm = GameManager.Instance as GameNetworkManager;
-                    _gm.OnHelicopter_Call(_isProof);
+                    (GameManager.Instance as GameNetworkManager).OnHelicopter_Call(_isProof);
                     isHelicopter = true;
                 }
 

@@ -90,8 +90,7 @@ namespace GameS
                 {
                     float speedOffset = (data.runSpeed - data.walkSpeed);
                     // Adds the run-walk gap back to walk, so the result equals runSpeed.
-                    float speed = data.walkSpeed + speedOffset;
-                    data.movementSpeed = speed;
+                    data.movementSpeed = data.walkSpeed + speedOffset;
 
                     data.animatorController.SetFloat("moveSpeed", 1f);
                 }

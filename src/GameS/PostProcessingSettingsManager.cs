@@ -12,8 +12,7 @@ namespace GameS
         /// </summary>
         private void Awake()
         {
-            PostProcessVolume postProcessVolume = GetComponent<PostProcessVolume>();
-            postProcessVolume.profile.TryGetSettings(out MotionBlur motionBlur);
+            GetComponent<PostProcessVolume>().profile.TryGetSettings(out MotionBlur motionBlur);
             motionBlur.active = GameSettingsManager.isMotionBlur;
         }
     }
